@@ -38,7 +38,7 @@ public class Console : MonoBehaviour {
 	   {
 			if (GUI.Button(new Rect((-100), (-100), 3000, 3000), " "))
 			{
-				IDFacebook.logging = false;
+				Facebook.logging = false;
 				// Invoke finds the method by name, so renaming SwitchToCollection breaks this at
 				// run time, not at compile time.
 				Invoke("SwitchToCollection", 1);

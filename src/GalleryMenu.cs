@@ -1,12 +1,6 @@
 using System.IO;
 using UnityEngine;
 
-public enum eMenuPages
-{
-    GalleryControl,
-    GalleryPhotoFrame
-}
-
 public class GalleryMenu : MonoBehaviour
 {
     public static GalleryMenu instance;

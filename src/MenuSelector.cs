@@ -141,7 +141,7 @@ public class MenuSelector : MonoBehaviour
 			{
 				MenuSelectorItem itemselectora = (MenuSelectorItem) hit.transform.gameObject.GetComponent(typeof(MenuSelectorItem));					
 				
-				if (itemselectora.ButtonMode == SelectorButtonMode.TranslateTo)
+				if (itemselectora.ButtonMode == SelectorButtonMode.SelectMaterial)
 				{
 					if (prev_category_selection != null)
 					{

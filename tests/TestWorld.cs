@@ -1,0 +1,27 @@
+// A fresh world for each test: a new data folder (PlayerPrefs, photos, the server stand-in's files)
+// and the start run on it. The game keeps static singletons, so the tests run one at a time.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestWorld
+{
+	/// Starts the game (level 0, or the web viewer) on a new empty data folder; returns that folder.
+	public static string Start(bool viewer = false, bool lite = false)
+	{
+		Player.AssetsPath = Path.Combine(Repo(), "Assets"); // the build output may sit outside the repo
+		string dir = Path.Combine(Path.GetTempPath(), "pottery-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Host.Start(dir, viewer, lite);
+		return dir;
+	}
+
+	static string Repo([CallerFilePath] string file = "")
+	{
+		return Path.GetDirectoryName(Path.GetDirectoryName(file));
+	}
+}
