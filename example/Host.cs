@@ -252,19 +252,19 @@ public static class Host
 	static bool FindButton(Buttons id, out Vector3 p)
 	{
 		p = Vector3.zero;
-		foreach (Button b in VisibleButtons())
-			if (b.ButtonID == id) return OnScreen(GuiCamera(), b.transform.position, b.gameObject.layer, out p);
+		foreach (var (b, q) in VisibleButtons())
+			if (b.ButtonID == id) { p = q; return true; }
 		return false;
 	}
 
-	static List<Button> VisibleButtons()
+	/// Buttons on active objects with an enabled collider, on the screen through the GUI camera.
+	static List<(Button, Vector3)> VisibleButtons()
 	{
-		List<Button> list = new List<Button>();
-		Camera cam = GuiCamera();
+		List<(Button, Vector3)> list = new List<(Button, Vector3)>();
 		Vector3 p;
 		foreach (Button b in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
-			if (b.gameObject.active && b.collider != null && b.collider.enabled && OnScreen(cam, b.transform.position, b.gameObject.layer, out p))
-				list.Add(b);
+			if (b.gameObject.active && b.collider != null && b.collider.enabled && OnScreen(GuiCamera(), b.transform.position, b.gameObject.layer, out p))
+				list.Add((b, p));
 		return list;
 	}
 
@@ -298,21 +298,21 @@ public static class Host
 		Player.Print((viewer ? "viewer" : "level " + Player.LoadedLevel) + page + ", frame " + Player.FrameCount + ", screen " + Screen.width + "x" + Screen.height);
 
 		StringBuilder s = new StringBuilder("buttons:");
-		foreach (Button b in VisibleButtons())
-		{
-			Vector3 p;
-			OnScreen(GuiCamera(), b.transform.position, b.gameObject.layer, out p);
-			s.Append(" " + b.ButtonID + Pt(p));
-		}
+		foreach (var (b, p) in VisibleButtons()) s.Append(" " + b.ButtonID + Pt(p));
 		Player.Print(s.ToString());
 
-		PropertyInfo shown = typeof(GUI).GetProperty("Shown", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-		if (shown != null)
-			foreach (object o in (System.Collections.IEnumerable)shown.GetValue(null))
-			{
-				var (kind, rect, text) = ((string, Rect, string))o;
-				Player.Print("gui " + kind + " \"" + Esc(text) + "\"" + (kind == "Box" ? "" : " (" + Mathf.RoundToInt(rect.x + rect.width / 2) + "," + Mathf.RoundToInt(Screen.height - rect.y - rect.height / 2) + ")"));
-			}
+		foreach (var (kind, rect, text) in Player.GuiShown)
+			Player.Print("gui " + kind + " \"" + Esc(text) + "\"" + (kind == "Box" ? "" : " (" + Mathf.RoundToInt(rect.x + rect.width / 2) + "," + Mathf.RoundToInt(Screen.height - rect.y - rect.height / 2) + ")"));
+
+		s = new StringBuilder("pictures:");
+		foreach (Renderer r in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		{
+			Vector3 p;
+			Texture t = r.sharedMaterial != null ? r.sharedMaterial.GetTexture("_MainTex") : null;
+			if (t != null && r.enabled && r.GetComponent(typeof(TextMesh)) == null && OnScreen(GuiCamera(), r.transform.position, r.gameObject.layer, out p))
+				s.Append(" " + r.name + "=" + (t.name != "" ? t.name : t.width + "x" + t.height) + Pt(p));
+		}
+		Player.Print(s.ToString());
 
 		Player.Print("texts:");
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
@@ -329,7 +329,7 @@ public static class Host
 			if (!OnScreen(GuiCamera(), sel.transform.position, sel.gameObject.layer, out p) || sel.itemsy_selectora == null) continue;
 			Player.Print("strip " + sel.name + ":");
 			MenuSelectorItem chosen = sel.getSelection();
-			object cat = typeof(MenuSelector).GetField("prev_category_selection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sel);
+			MenuSelectorItem cat = (MenuSelectorItem)typeof(MenuSelector).GetField("prev_category_selection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sel);
 			foreach (GameObject g in sel.itemsy_selectora)
 			{
 				if (g == null || !g.active) continue;
@@ -342,6 +342,9 @@ public static class Host
 			}
 		}
 
+		GalleryCameraControl orbit = (GalleryCameraControl)UnityEngine.Object.FindObjectOfType(typeof(GalleryCameraControl));
+		if (orbit != null)
+			Player.Print("camera: distance " + F(-orbit.TheCamera.transform.localPosition.z) + ", pitch " + F(orbit.CamRotation.x) + ", heading " + F(orbit.CamRotation.y % 360));
 		if (viewer) { ShowPot(); return; }
 		Player.Print("money: " + SaveGame.getKapucha());
 		s = new StringBuilder("collection:");
@@ -357,6 +360,17 @@ public static class Host
 			foreach (string l in mail.Body.text.Split('\n')) Player.Print("  | " + l);
 			if (mail.Reply.gameObject.active)
 				foreach (string l in mail.Reply.text.Split('\n')) Player.Print("  > " + l);
+		}
+		OrderPreview order = OrderPreview.instance;
+		Vector3 op;
+		if (order != null && order.PhotoFrame.active && OnScreen(GuiCamera(), order.Photo.transform.position, order.Photo.layer, out op))
+		{
+			int shape = 0, paint = 0;
+			foreach (GameObject g in order.GwiazdkiKsztaltu) if (g.active) shape++;
+			foreach (GameObject g in order.GwiazdkiZnaczkow) if (g.active) paint++;
+			Texture pic = order.Photo.renderer.sharedMaterial.GetTexture("_MainTex");
+			Player.Print("order: photo " + (pic != null ? pic.name : "none") + " " + Pt(op) + " scale " + F(order.Photo.transform.localScale.x) + ", shape stars " + shape + "/5, paint stars " + paint + "/5"
+				+ (order.ProgressBarBox.active ? ", sending " + Mathf.RoundToInt(order.Progress * 100) + "%" : ""));
 		}
 		ShowPot();
 	}

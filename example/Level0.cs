@@ -20,9 +20,8 @@ public static class Level0
 		pages = 0;
 
 		Inventory inv = Data.BuildInventory();
-		SaveGame save = Make.Save(inv, Host.Lite);
-		MailBox mailbox = Data.BuildMailBox(inv.gameObject);
-		if (inv.mailbox == null) inv.mailbox = mailbox;
+		Make.Save(inv, Host.Lite);
+		Data.BuildMailBox(inv.gameObject);
 		Platform platform = Make.Add<Platform>("Platform", null, Vector3.zero);
 
 		// cameras: the main one first, then the GUI one
@@ -251,6 +250,9 @@ public static class Level0
 		tm.mFadeMaterial = fade;
 		tm.ImportLocalization();                                   // "Import Languages", as the saved scene holds the tables
 		tm.lines = tm.locEN;                                       // and the English table the editor's labels show
+		foreach (Transform root in new[] { gui, holder.transform })
+			foreach (TextSettings s in root.GetComponentsInChildren<TextSettings>(true))
+				if (s.GetComponent<TextMesh>().text == "") s.GetComponent<TextMesh>().text = tm.GetStringByID(s.textID);
 
 		GameObject gm = Make.Obj("GameMenu", null, Vector3.zero);
 		Make.Anim(gm,

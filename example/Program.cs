@@ -23,6 +23,7 @@ public static class Program
 			Host.Run(line);
 			if (line.Trim() == "quit") break;
 		}
+		if (UnityEngine.Player.HasQuit) System.Console.WriteLine("(the game has ended)");
 		return 0;
 	}
 }

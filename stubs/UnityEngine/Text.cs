@@ -22,7 +22,6 @@ namespace UnityEngine
 		// A UTF-8 byte order mark is not part of the text.
 		public string text { get { int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0; return Encoding.UTF8.GetString(data, bom, data.Length - bom); } }
 		public byte[] bytes { get { return (byte[])data.Clone(); } }
-		public override string ToString() { return text; }
 	}
 
 	public class ParticleEmitter : Component
