@@ -20,6 +20,12 @@ public static class TestWorld
 		return dir;
 	}
 
+	/// Starts the game again on the data folder of an earlier start: the phone's storage kept over a restart.
+	public static void Restart(string dir, bool viewer = false, bool lite = false)
+	{
+		Host.Start(dir, viewer, lite);
+	}
+
 	static string Repo([CallerFilePath] string file = "")
 	{
 		return Path.GetDirectoryName(Path.GetDirectoryName(file));
