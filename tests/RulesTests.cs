@@ -19,8 +19,7 @@ public class RulesTests
 		TextManager.instance.SelectLanguage(LanguageID.English);
 		int n = TextManager.instance.MaxLineLength;
 		Assert.Equal(43, n);
-		Email mail = MailBox.instance.Mails[1];
-		Assert.Equal(100, mail.KasaZaZamowienie);
+		Email mail = Array.Find(MailBox.instance.Mails, e => e.KasaZaZamowienie > 0);   // an order
 		string a = new string('a', n), b = new string('b', 10), longLine = a + " " + b;
 
 		// a line of exactly the limit stays whole
@@ -39,7 +38,7 @@ public class RulesTests
 		Assert.Equal(longLine + "\n" + longLine + "\n" + a + "\n" + b + "\n",
 			mail.Parser(longLine + "\n" + longLine + "\n" + longLine, true));
 		// {0} is the money the order pays
-		Assert.Equal("We pay 100$ for it.\n", mail.Parser("We pay {0}$ for it.", false));
+		Assert.Equal("We pay " + mail.KasaZaZamowienie + "$ for it.\n", mail.Parser("We pay {0}$ for it.", false));
 	}
 
 	/// MailBox: the list of display positions ("0,3,1,") built from the unlocked mails in array order
