@@ -295,6 +295,7 @@ public static class Level0
 		TextMesh fps = Make.Label("FrameRateManager", holder.transform, new Vector3(-4.2f, -2.85f, -1), null, "", 0.06f);
 		Layout(fps.gameObject.AddComponent<IPadTransform>(), a => new Vector3(0.3f - (float)(Ortho / a), -2.85f, -1));
 		fps.gameObject.AddComponent<FrameRateManager>().Block = false; // no busy wait on a stepped clock
+		Make.EndPrefabs();
 	}
 
 	/// A page under "GUI", each at its own place so the GUI camera sees one at a time.

@@ -6,9 +6,15 @@ using UnityEngine;
 
 public static class Make
 {
-	// Prefabs are assets outside the scene in Unity; here they wait, active, far out of every
-	// camera's sight until a script instantiates them.
+	// Prefabs are assets outside the scene in Unity; here they are built under one root, far out of
+	// every camera's sight, which EndPrefabs takes out of the scene.
 	static GameObject prefabs;
+
+	public static void EndPrefabs()
+	{
+		if (prefabs != null) Player.Asset(prefabs);
+		prefabs = null;
+	}
 
 	public static Material Blank()
 	{

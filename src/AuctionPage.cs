@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Strona aukcji (SellPage): EnterAuction sprzedaje wybrany dzbanek z kolekcji za sumę cen jego
-/// gliny, ornamentu i każdego innego wzorku, a potem kolekcja przechodzi na ostatni dzbanek,
-/// tak jak przy OrderPreview.SendOrder. Powrót guzikiem SellDone (GameMenu.HandleAuction).
+/// gliny, ornamentu i każdego innego wzorku, a potem planuje ostatni dzbanek kolekcji,
+/// tak jak OrderPreview.SendOrder. Powrót guzikiem SellDone (GameMenu.HandleAuction).
 /// </summary>
 public class AuctionPage : MonoBehaviour
 {
@@ -32,14 +32,9 @@ public class AuctionPage : MonoBehaviour
 		
 		SaveGame.instance.DeleteDzbanek(id);
 		
+		// SellDone wypełnia kolekcję od nowa, zaznacza zaplanowany dzbanek i podmienia go na kole
 		if(SaveGame.instance.getSavedDzbaneksNo() > 0)
-		{
-			MenuSelector selektor = GameMenu.instance.CollectionPage.GetComponentInChildren(typeof(MenuSelector)) as MenuSelector;
-			selektor.getSelection().DeleteItem();
-			selektor.manualSelectCollectionItem(SaveGame.instance.getLastCollectionID());
 			SaveGame.instance.SheduleLoadCollectionDzban(SaveGame.instance.getLastCollectionID());
-			PotterWheel.instance.PodmienDzbanekKolekcja();
-		}
 	}
 	
 	int Wycena(DzbanekSave dzban)

@@ -65,6 +65,10 @@ public class TextManager : MonoBehaviour
 
         if (instanceID > 1)
         {
+            // the kept manager takes this scene's language panel
+            instance.slider = slider;
+            instance.buttonsPics = buttonsPics;
+            instance.guiPaths = guiPaths;
             DestroyImmediate(this.gameObject);
             Debug.Log("Error:  Already an instance of a manager. Should only be one", this);
             return;

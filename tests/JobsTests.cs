@@ -479,9 +479,11 @@ public class JobsTests
 			Tap("Clay_White");
 			Do("click Create", "click Burn", "wait 200", "click Ready", "click TakePhoto", "click AcceptPhoto", "click MainMenu");
 		}
-		int money = Money(Do("click YourCollection", "show"));
+		string sold = Do("click YourCollection", "show");
+		int money = Money(sold);
 		string s = Do("click Auction", "show");
 		Assert.Equal("level 0 page Auction", Page(s));
+		Assert.Equal(Pot(sold), Pot(s));                                     // the sold pot stays on the wheel
 		Assert.True(HasText(s, "80"), s);                                   // the white clay's price
 		Assert.Equal(money + 80, Money(s));
 		Assert.Equal(1, SaveGame.SoldDzbaneksNo);
@@ -600,6 +602,23 @@ public class JobsTests
 		s = Do("click MainMenu", "wait 60", "show");
 		Assert.Equal("level 0 page MainMenu", Page(s));
 		Assert.Equal(rings, Rings(s));                                      // eased back
+	}
+
+	/// Level 0 loaded again after the gallery: the kept TextManager drives the new scene's flags, and
+	/// the shop's item prefabs still carry their price format.
+	[Fact]
+	public void MainGameAfterTheGallery()
+	{
+		Start();
+		ReadFirstMail();
+		MakePot();
+		Do("click MainMenu");
+		Console("100000$");
+		Do("click Shop");
+		Tap("Farby");
+		Assert.Contains("Paint_Green \"30\" price 30", Show());
+		string s = Do("click MainMenu", "click About", "click LanguageMenuButton", "wait 20", "click LanguageButton2", "wait 60", "show");
+		Assert.True(HasText(s, "Menü") && HasText(s, "Hilfe"), s);
 	}
 
 	[Fact]

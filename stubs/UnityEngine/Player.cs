@@ -68,6 +68,14 @@ namespace UnityEngine
 			LoadedLevel = level;
 			BuildScene(build);
 		}
+		/// Takes an object and its children out of the scene, as a prefab asset is: it never wakes,
+		/// updates or is found; Instantiate copies it into the scene.
+		public static void Asset(GameObject root)
+		{
+			objects.Remove(root);
+			foreach (Component c in root.components) { components.Remove(c); toWake.Remove(c); }
+			foreach (Transform t in root.transform.children) Asset(t.gameObject);
+		}
 		public static void BuildScene(Action build)
 		{
 			using (Building()) build();
