@@ -542,7 +542,11 @@ public class JobsTests
 		Assert.Equal("level 0 page PotteryPageSend", Page(s));
 		Assert.True(HasText(s, "Stand-in User"));
 		AssertButtons(s, "Yes No SwitchUser");
-		Assert.NotNull(GameMenu.instance.community_page.Picture.renderer.sharedMaterial.GetTexture("_MainTex"));   // the photo
+		byte[] photo = File.ReadAllBytes(Path.Combine(dir, "Dzban0.png"));
+		Texture2D shown = (Texture2D)GameMenu.instance.community_page.Picture.renderer.sharedMaterial.GetTexture("_MainTex");
+		Texture2D taken = new Texture2D(2, 2);
+		taken.LoadImage(photo);
+		Assert.Equal(taken.GetPixels(), shown.GetPixels());                 // the pot's photo
 		// Yes: the photo and the pot's data with its hash to the gallery server, and the wall post
 		o = Do("click Yes", "wait 60");
 		Assert.Contains("[WWW] POST http://www.gallery.example/user/add-pot", o);
@@ -552,7 +556,9 @@ public class JobsTests
 		Assert.Equal(PlayerPrefs.GetString("Dzban0"), File.ReadAllText(Directory.GetFiles(Path.Combine(server, "user", "add-pot"), "*.xml").Single()));
 		Assert.Matches("^[0-9a-f]{40}$", File.ReadAllText(Path.Combine(server, "user", "add-pot", "hash.txt")));
 		Assert.Equal("Stand-in User", File.ReadAllText(Path.Combine(server, "user", "add-pot", "name.txt")));
-		Assert.True(CrcsRight(File.ReadAllBytes(Directory.GetFiles(Path.Combine(server, "upload", "upload2.php")).Single())));
+		byte[] sent = File.ReadAllBytes(Directory.GetFiles(Path.Combine(server, "upload", "upload2.php")).Single());
+		Assert.True(CrcsRight(sent));
+		Assert.Equal(photo, sent);
 		Assert.Equal("level 0 page Collection", Page(Show()));
 		// FacebookFeed: the post dialog; No and SwitchUser go back
 		Assert.Contains("Facebook: feed posted", Do("click FacebookFeed", "wait 90"));
@@ -755,6 +761,9 @@ public class JobsTests
 		Assert.Equal("viewer", Page(s));
 		Near(0.6f, Height(s), s);
 		Assert.Equal(rings, Rings(s));
+		Mesh shown = ((MeshFilter)Rig.Current.Frozen.GetComponent(typeof(MeshFilter))).sharedMesh, amphora = Rig.Current.Skin.sharedMesh;
+		for (int i = 0; i < 8; i++)                                         // the pot on the page took that shape
+			Near(rings[i] * amphora.vertices[i * (Rig.Segments + 1)].x, shown.vertices[i * (Rig.Segments + 1)].x, s);
 		Assert.Contains("clay Clay_White", Pot(s));
 		Assert.Contains("ornament Ornament_Amphora", Pot(s));
 		Assert.Equal("0-9 ffffff, 10-13 0000ff, 14-31 ffffff", Colours(s));
