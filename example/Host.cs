@@ -406,7 +406,7 @@ public static class Host
 		foreach (Transform t in r.Points) s.Append(" " + F(t.localScale.x));
 		// raw: the clay is the visible pot's own texture; fired: the baked picture's clay quad
 		Texture clay = r.Frozen.sharedMaterial.GetTexture("_MainTex");
-		if (clay == null || clay is RenderTexture) clay = r.Glina.sharedMaterial.GetTexture("_MainTex");
+		if (clay is RenderTexture) clay = r.Glina.sharedMaterial.GetTexture("_MainTex");
 		string cn = clay != null ? clay.name : "";
 		Materialy glina = cn == "" ? null : Item(m => m.TeksturaName == cn || m.TeksturaBurnedName != null && Array.IndexOf(m.TeksturaBurnedName, cn) >= 0);
 		s.Append(", clay " + (glina != null ? glina.name : cn == "" ? "none" : cn));

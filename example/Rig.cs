@@ -121,7 +121,9 @@ public class Rig
 		GameObject frozen = Make.Obj("Dzban", root, Vector3.zero);
 		frozen.AddComponent<MeshFilter>().sharedMesh = r.Plain.Mesh;
 		r.Frozen = frozen.AddComponent<MeshRenderer>();
-		r.Frozen.sharedMaterials = new Material[] { Mat("Dzban", null), Mat("Marker", r.Marker) };
+		// the pot's material carries the default clay, as its art would
+		Texture clay = inv != null && inv.DefaultGlina != null ? (Texture)Resources.Load("_brushes/" + inv.DefaultGlina.TeksturaName) : null;
+		r.Frozen.sharedMaterials = new Material[] { Mat("Dzban", clay), Mat("Marker", r.Marker) };
 
 		GameObject skin = Make.Obj("DzbanSkinned", root, Vector3.zero);
 		r.Skin = skin.AddComponent<SkinnedMeshRenderer>();

@@ -618,7 +618,7 @@ public class JobsTests
 		Start();
 		ReadFirstMail();
 		MakePot();
-		Do("click MainMenu");
+		AssertButtons(Do("click MainMenu", "show"), "Create YourCollection EmailBox About PottryPage QuitGame");
 		Console("100000$");
 		Do("click Shop");
 		Tap("Farby");
