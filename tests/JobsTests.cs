@@ -280,11 +280,14 @@ public class JobsTests
 	{
 		Start();
 		ReadFirstMail();
-		Buy("Glinki", "Clay_White");
 		string s = Do("click Create", "click GlinkaSelector", "show");
 		Assert.Equal("level 0 page ItemsSelector", Page(s));
-		Assert.Equal(new[] { "Clay_Red", "Clay_White" }, Strip(s, "BrushSelector"));   // the owned clays
+		Assert.Equal(new[] { "Clay_Red" }, Strip(s, "BrushSelector"));     // the owned clays only
 		Assert.Contains("clay Clay_Red", Pot(s));
+		Do("click Create", "click MainMenu");
+		Buy("Glinki", "Clay_White");
+		s = Do("click Create", "click GlinkaSelector", "show");
+		Assert.Equal(new[] { "Clay_Red", "Clay_White" }, Strip(s, "BrushSelector"));
 		Tap("Clay_White");
 		Assert.Contains("clay Clay_White", Pot(Show()));
 	}
