@@ -191,25 +191,15 @@ public class Rig
 		return g;
 	}
 
-	public static LoaderGalerii BuildGallery(Inventory inv)
-	{
-		Rig r = Build(inv);
-		LoaderGalerii l = Make.Add<LoaderGalerii>("LoaderGalerii", null, Vector3.zero);
-		l.MeshZFreezowany = r.Frozen;
-		l.MeshFilterDzbanka = r.Skin;
-		l.Freezed = r.Skinned;
-		l.Shadow = r.Shadow;
-		l.PunktyKontrolne = r.Points;
-		l.TeksturaKolorow = r.Colors;
-		l.GlinaMaterial = r.Glina.sharedMaterial;
-		l.Stripes = r.Stripes;
-		return l;
-	}
+	public static LoaderGalerii BuildGallery(Inventory inv) { return (LoaderGalerii)BuildLoader(typeof(LoaderGalerii), inv); }
+	public static ViewerLoader BuildViewer(Inventory inv) { return (ViewerLoader)BuildLoader(typeof(ViewerLoader), inv); }
 
-	public static ViewerLoader BuildViewer(Inventory inv)
+	/// The gallery's and the viewer's loaders have the same fields for the rig.
+	static Component BuildLoader(System.Type type, Inventory inv)
 	{
 		Rig r = Build(inv);
-		ViewerLoader l = Make.Add<ViewerLoader>("ViewerLoader", null, Vector3.zero);
+		Component c = Make.Obj(type.Name, null, Vector3.zero).AddComponent(type);
+		dynamic l = c;
 		l.MeshZFreezowany = r.Frozen;
 		l.MeshFilterDzbanka = r.Skin;
 		l.Freezed = r.Skinned;
@@ -218,6 +208,6 @@ public class Rig
 		l.TeksturaKolorow = r.Colors;
 		l.GlinaMaterial = r.Glina.sharedMaterial;
 		l.Stripes = r.Stripes;
-		return l;
+		return c;
 	}
 }
