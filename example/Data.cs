@@ -113,16 +113,12 @@ public static class Data
 		return m;
 	}
 
-	/// The MailBox under the inventory, its mails as Email children; inventory.mailbox is set. The
-	/// inventory's own one if it has it already.
+	/// The MailBox under the inventory, its mails as Email children; inventory.mailbox is set.
 	///   Mails:     Mail_Welcome (waits on 1 sold pot), Mail_Order (order, 100$, 1 sent pot and an
 	///              accepted reply), Mail_Sale (waits on 1 sold pot), Mail_Last.
 	///   DemoMails: Mail_Welcome, Mail_Order, Mail_DemoLast.
 	public static MailBox BuildMailBox(GameObject inventory)
 	{
-		MailBox own = inventory.GetComponentInChildren(typeof(MailBox)) as MailBox;
-		if (own != null)
-			return own;
 		GameObject g = new GameObject("MailBox");
 		g.transform.parent = inventory.transform;
 		MailBox box = g.AddComponent<MailBox>();

@@ -262,8 +262,9 @@ public static class Host
 	{
 		List<(Button, Vector3)> list = new List<(Button, Vector3)>();
 		Vector3 p;
+		Camera guiCamera = GuiCamera();
 		foreach (Button b in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
-			if (b.gameObject.active && b.collider != null && b.collider.enabled && OnScreen(GuiCamera(), b.transform.position, b.gameObject.layer, out p))
+			if (b.gameObject.active && b.collider != null && b.collider.enabled && OnScreen(guiCamera, b.transform.position, b.gameObject.layer, out p))
 				list.Add((b, p));
 		return list;
 	}
@@ -292,6 +293,7 @@ public static class Host
 	/// Prints the screen as text.
 	static void Show()
 	{
+		Camera guiCamera = GuiCamera();
 		string page = "";
 		if (GameMenu.instance != null) page = " page " + GameMenu.instance.menu_state + (Switching(GameMenu.instance) ? " (switching to " + GameMenu.instance.next_menu_state + ")" : "");
 		else if (GalleryMenu.instance != null) page = " page " + GalleryMenu.instance.menu_state + (Switching(GalleryMenu.instance) ? " (switching to " + GalleryMenu.instance.next_menu_state + ")" : "");
@@ -309,7 +311,7 @@ public static class Host
 		{
 			Vector3 p;
 			Texture t = r.sharedMaterial != null ? r.sharedMaterial.GetTexture("_MainTex") : null;
-			if (t != null && r.enabled && r.GetComponent(typeof(TextMesh)) == null && OnScreen(GuiCamera(), r.transform.position, r.gameObject.layer, out p))
+			if (t != null && r.enabled && r.GetComponent(typeof(TextMesh)) == null && OnScreen(guiCamera, r.transform.position, r.gameObject.layer, out p))
 				s.Append(" " + r.name + "=" + (t.name != "" ? t.name : t.width + "x" + t.height) + Pt(p));
 		}
 		Player.Print(s.ToString());
@@ -326,7 +328,7 @@ public static class Host
 		foreach (MenuSelector sel in UnityEngine.Object.FindObjectsOfType(typeof(MenuSelector)))
 		{
 			Vector3 p;
-			if (!OnScreen(GuiCamera(), sel.transform.position, sel.gameObject.layer, out p) || sel.itemsy_selectora == null) continue;
+			if (!OnScreen(guiCamera, sel.transform.position, sel.gameObject.layer, out p) || sel.itemsy_selectora == null) continue;
 			Player.Print("strip " + sel.name + ":");
 			MenuSelectorItem chosen = sel.getSelection();
 			MenuSelectorItem cat = (MenuSelectorItem)typeof(MenuSelector).GetField("prev_category_selection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sel);
@@ -337,7 +339,7 @@ public static class Host
 				if (it == null) continue;
 				string name = it.material != null ? it.material.name : it.ButtonMode == SelectorButtonMode.CollectionItem ? "Dzban" + it.saveID : it.Category != ShopCategory.None ? it.Category.ToString() : g.name;
 				if (it.Podpis != null && it.Podpis.text != "") name += " \"" + Esc(it.Podpis.text) + "\"";
-				p = GuiCamera().WorldToScreenPoint(g.transform.position);
+				p = guiCamera.WorldToScreenPoint(g.transform.position);
 				Player.Print("  " + name + (it.material != null ? " price " + it.material.Cena : "") + (it == chosen || it == cat ? " selected" : "") + " " + Pt(p));
 			}
 		}
@@ -363,7 +365,7 @@ public static class Host
 		}
 		OrderPreview order = OrderPreview.instance;
 		Vector3 op;
-		if (order != null && order.PhotoFrame.active && OnScreen(GuiCamera(), order.Photo.transform.position, order.Photo.layer, out op))
+		if (order != null && order.PhotoFrame.active && OnScreen(guiCamera, order.Photo.transform.position, order.Photo.layer, out op))
 		{
 			int shape = 0, paint = 0;
 			foreach (GameObject g in order.GwiazdkiKsztaltu) if (g.active) shape++;
@@ -421,10 +423,10 @@ public static class Host
 		{
 			s = new StringBuilder("  on screen (x of the axis..right edge, y) a ring:");
 			foreach (Transform t in r.Points)
-				{
-					Vector3 c = cam.WorldToScreenPoint(t.position), e = cam.WorldToScreenPoint(t.position + cam.transform.rotation * Vector3.right * t.localScale.x);
-					s.Append(" (" + Mathf.RoundToInt(c.x) + ".." + Mathf.RoundToInt(e.x) + "," + Mathf.RoundToInt(c.y) + ")");
-				}
+			{
+				Vector3 c = cam.WorldToScreenPoint(t.position), e = cam.WorldToScreenPoint(t.position + cam.transform.rotation * Vector3.right * t.localScale.x);
+				s.Append(" (" + Mathf.RoundToInt(c.x) + ".." + Mathf.RoundToInt(e.x) + "," + Mathf.RoundToInt(c.y) + ")");
+			}
 			Player.Print(s.ToString());
 		}
 		string[] v = new string[32];

@@ -21,7 +21,6 @@ public static class Level0
 
 		Inventory inv = Data.BuildInventory();
 		Make.Save(inv, Host.Lite);
-		Data.BuildMailBox(inv.gameObject);
 		Platform platform = Make.Add<Platform>("Platform", null, Vector3.zero);
 
 		// cameras: the main one first, then the GUI one
@@ -356,9 +355,8 @@ public static class Level0
 
 	static AnimationClip CameraClip(string name, Vector3 from, Vector3 to, string end)
 	{
-		AnimationClip c = Make.Clip(name, 1, typeof(Transform), new[] {
+		return Make.Clip(name, 1, typeof(Transform), new[] {
 			("localPosition.x", from.x, to.x), ("localPosition.y", from.y, to.y), ("localPosition.z", from.z, to.z) }, (1, end));
-		return c;
 	}
 
 	static Flag FlagButton(string name, Buttons id, LanguageID language, Transform parent, Vector3 pos)

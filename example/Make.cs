@@ -160,7 +160,7 @@ public static class Make
 		s.Demo = demo;
 		s.DemoIleSlotowKolekcji = 3;
 		List<int> kategorie = new List<int>();
-		for (int i = 0; inv != null && i != inv.Kategorie.Length; i++)
+		for (int i = 0; i != inv.Kategorie.Length; i++)
 		{
 			ShopCategory k = inv.Kategorie[i].Kategoria;
 			if (k == ShopCategory.Glinki || k == ShopCategory.Farby || k == ShopCategory.WzorkiBasic)

@@ -91,21 +91,6 @@ public class Rig
 		return t;
 	}
 
-	/// The plain pot shape: item 1000 of the inventory, else a plain lathe of its own.
-	static Materialy_Ornament FindPlain(Inventory inv, Transform root)
-	{
-		if (inv != null && inv.Kategorie != null)
-			foreach (WzorekCategory k in inv.Kategorie)
-				if (k.Lista != null)
-					foreach (Materialy m in k.Lista)
-						if (m != null && m.id == 1000 && m.GetComponent(typeof(Materialy_Ornament)))
-							return (Materialy_Ornament)m.GetComponent(typeof(Materialy_Ornament));
-		Materialy_Ornament o = Make.Add<Materialy_Ornament>("MeshDefaultowy", root, Vector3.zero);
-		o.Mesh = LatheMesh("Dzban", new float[] { 1, 1, 1, 1, 1, 1, 1, 1 });
-		o.Szew = Szew();
-		return o;
-	}
-
 	/// Builds the pot, SkinnedMesh and BakeCamera (every scene with a pot).
 	public static Rig Build(Inventory inv)
 	{
@@ -114,7 +99,7 @@ public class Rig
 		Transform root = Make.Obj("Dzbanek", null, Vector3.zero).transform;
 		for (int i = 0; i < Rings; i++)
 			r.Points[i] = Make.Obj("PunktKontrolny" + i, root, new Vector3(0, 0.9f * i, 0)).transform;
-		r.Plain = FindPlain(inv, root);
+		r.Plain = (Materialy_Ornament)inv.getInventoryItemByID(1000).GetComponent(typeof(Materialy_Ornament)); // the plain pot shape
 		r.Colors = Tex("TeksturaKolorow", 8, 64, Color.white);
 		r.Marker = Tex("TeksturaMarkera", 8, 32, new Color(0, 0, 0, 0));
 
@@ -122,7 +107,7 @@ public class Rig
 		frozen.AddComponent<MeshFilter>().sharedMesh = r.Plain.Mesh;
 		r.Frozen = frozen.AddComponent<MeshRenderer>();
 		// the pot's material carries the default clay, as its art would
-		Texture clay = inv != null && inv.DefaultGlina != null ? (Texture)Resources.Load("_brushes/" + inv.DefaultGlina.TeksturaName) : null;
+		Texture clay = (Texture)Resources.Load("_brushes/" + inv.DefaultGlina.TeksturaName);
 		r.Frozen.sharedMaterials = new Material[] { Mat("Dzban", clay), Mat("Marker", r.Marker) };
 
 		GameObject skin = Make.Obj("DzbanSkinned", root, Vector3.zero);

@@ -11,7 +11,6 @@ public class ThemeControl : MonoBehaviour
 	// po jednym obiekcie na każdą wartość Themes (indeks = wartość), NIC nie ma swojego
 	public GameObject[] Tematy;
 	
-	bool czeka;
 	Themes nowy_temat = Themes.NIC;
 	bool podmien_dzbanek;
 	
@@ -24,7 +23,6 @@ public class ThemeControl : MonoBehaviour
 	
 	public void SwithTheme(Themes temat, bool podmien)
 	{
-		czeka = true;
 		if(temat != Themes.NIC)
 			nowy_temat = temat;
 		podmien_dzbanek |= podmien;
@@ -38,9 +36,8 @@ public class ThemeControl : MonoBehaviour
 	void Update()
 	{
 		// SwithTo włącza "Fade In" zaraz po SwithTheme, więc czekamy aż się skończy
-		if(!czeka || GameMenu.instance.animation.IsPlaying("Fade In"))
+		if((nowy_temat == Themes.NIC && !podmien_dzbanek) || GameMenu.instance.animation.IsPlaying("Fade In"))
 			return;
-		czeka = false;
 		
 		if(nowy_temat != Themes.NIC)
 		{

@@ -554,11 +554,11 @@ public class JobsTests
 		o = Do("click Yes", "wait 60");
 		Assert.Contains("[WWW] POST http://www.gallery.example/user/add-pot", o);
 		Assert.Contains("Facebook: feed dialog would post:", o);
-		string server = Path.Combine(dir, "server", "www.gallery.example");
-		Assert.True(CrcsRight(File.ReadAllBytes(Directory.GetFiles(Path.Combine(server, "user", "add-pot"), "*.png").Single())));
-		Assert.Equal(PlayerPrefs.GetString("Dzban0"), File.ReadAllText(Directory.GetFiles(Path.Combine(server, "user", "add-pot"), "*.xml").Single()));
-		Assert.Matches("^[0-9a-f]{40}$", File.ReadAllText(Path.Combine(server, "user", "add-pot", "hash.txt")));
-		Assert.Equal("Stand-in User", File.ReadAllText(Path.Combine(server, "user", "add-pot", "name.txt")));
+		string server = Path.Combine(dir, "server", "www.gallery.example"), addPot = Path.Combine(server, "user", "add-pot");
+		Assert.True(CrcsRight(File.ReadAllBytes(Directory.GetFiles(addPot, "*.png").Single())));
+		Assert.Equal(PlayerPrefs.GetString("Dzban0"), File.ReadAllText(Directory.GetFiles(addPot, "*.xml").Single()));
+		Assert.Matches("^[0-9a-f]{40}$", File.ReadAllText(Path.Combine(addPot, "hash.txt")));
+		Assert.Equal("Stand-in User", File.ReadAllText(Path.Combine(addPot, "name.txt")));
 		byte[] sent = File.ReadAllBytes(Directory.GetFiles(Path.Combine(server, "upload", "upload2.php")).Single());
 		Assert.True(CrcsRight(sent));
 		Assert.Equal(photo, sent);
@@ -611,23 +611,6 @@ public class JobsTests
 		s = Do("click MainMenu", "wait 60", "show");
 		Assert.Equal("level 0 page MainMenu", Page(s));
 		Assert.Equal(rings, Rings(s));                                      // eased back
-	}
-
-	/// Level 0 loaded again after the gallery: the kept TextManager drives the new scene's flags, and
-	/// the shop's item prefabs still carry their price format.
-	[Fact]
-	public void MainGameAfterTheGallery()
-	{
-		Start();
-		ReadFirstMail();
-		MakePot();
-		AssertButtons(Do("click MainMenu", "show"), "Create YourCollection EmailBox About PottryPage QuitGame");
-		Console("100000$");
-		Do("click Shop");
-		Tap("Farby");
-		Assert.Contains("Paint_Green \"30\" price 30", Show());
-		string s = Do("click MainMenu", "click About", "click LanguageMenuButton", "wait 20", "click LanguageButton2", "wait 60", "show");
-		Assert.True(HasText(s, "Menü") && HasText(s, "Hilfe"), s);
 	}
 
 	[Fact]
@@ -834,5 +817,22 @@ public class JobsTests
 		Do("click MainMenu");
 		Console("gui TextField", "type 9", "Set Quest");
 		Assert.Contains("mail 3/3: from \"Anna, the potter\", topic \"The lite version\"", Do("click EmailBox", "show"));
+	}
+
+	/// Level 0 loaded again after the gallery: the kept TextManager drives the new scene's flags, and
+	/// the shop's item prefabs still carry their price format.
+	[Fact]
+	public void MainGameAfterTheGallery()
+	{
+		Start();
+		ReadFirstMail();
+		MakePot();
+		AssertButtons(Do("click MainMenu", "show"), "Create YourCollection EmailBox About PottryPage QuitGame");
+		Console("100000$");
+		Do("click Shop");
+		Tap("Farby");
+		Assert.Contains("Paint_Green \"30\" price 30", Show());
+		string s = Do("click MainMenu", "click About", "click LanguageMenuButton", "wait 20", "click LanguageButton2", "wait 60", "show");
+		Assert.True(HasText(s, "Menü") && HasText(s, "Hilfe"), s);
 	}
 }

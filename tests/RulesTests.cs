@@ -268,9 +268,7 @@ public class RulesTests
 	/// Taps the category in the shop's strip and returns the ids of the items listed.
 	static int[] Offered(ShopPage shop, ShopCategory cat)
 	{
-		GameObject tab = Strip(shop.SelektorKategori).Find(g => Item(g).Category == cat);
-		Vector3 p = GameMenu.instance.GUICamera.WorldToScreenPoint(tab.transform.position);
-		Host.Run("tap " + (int)p.x + " " + (int)p.y);
+		Tap(Strip(shop.SelektorKategori).Find(g => Item(g).Category == cat));
 		List<int> ids = new List<int>();
 		foreach (GameObject g in Strip(shop.SelektorItemsow))
 			ids.Add(Item(g).material.id);
@@ -414,11 +412,17 @@ public class RulesTests
 				foreach (GameObject g in Strip(s))
 					if (Item(g) != null && Item(g).material != null && Item(g).material.id == id && g.transform.position.y > -5000)
 					{
-						Vector3 p = GameMenu.instance.GUICamera.WorldToScreenPoint(g.transform.position);
-						Host.Run("tap " + (int)p.x + " " + (int)p.y);
+						Tap(g);
 						return;
 					}
 		Assert.Fail("no item " + id + " in a strip");
+	}
+
+	/// Taps a strip item where the GUI camera shows it.
+	static void Tap(GameObject item)
+	{
+		Vector3 p = GameMenu.instance.GUICamera.WorldToScreenPoint(item.transform.position);
+		Host.Run("tap " + (int)p.x + " " + (int)p.y);
 	}
 
 	/// TextManager.ParseLanguage: a CRLF text splits into lines without their line ends; the ids table

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0, 0) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -17,14 +16,10 @@ namespace UnityEngine
 
 	public sealed class AnimationCurve
 	{
-		List<Keyframe> k = new List<Keyframe>();
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-		public Keyframe[] keys
-		{
-			get { return k.ToArray(); }
-			set { k = new List<Keyframe>(value ?? new Keyframe[0]); k.Sort((a, b) => a.time.CompareTo(b.time)); }
-		}
-		public int length { get { return k.Count; } }
+		readonly List<Keyframe> k;
+		public AnimationCurve(params Keyframe[] keys) { k = new List<Keyframe>(keys); k.Sort((a, b) => a.time.CompareTo(b.time)); }
+		/// The time of the last key (0 without keys).
+		internal float end { get { return k.Count > 0 ? k[k.Count - 1].time : 0; } }
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
@@ -48,15 +43,12 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public float floatParameter;
 	}
 
 	public sealed class AnimationClip : Object
 	{
 		internal List<(string path, Type type, string property, AnimationCurve curve)> curves = new List<(string, Type, string, AnimationCurve)>();
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
-		public WrapMode wrapMode;
 
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
@@ -69,7 +61,7 @@ namespace UnityEngine
 			get
 			{
 				float l = 0;
-				foreach (var c in curves) if (c.curve.length > 0) l = Math.Max(l, c.curve.keys[c.curve.length - 1].time);
+				foreach (var c in curves) l = Math.Max(l, c.curve.end);
 				foreach (AnimationEvent e in events) l = Math.Max(l, e.time);
 				return l;
 			}
@@ -82,11 +74,10 @@ namespace UnityEngine
 		internal int plays;
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
-		public float time, speed = 1f;
+		public float time;
 		public WrapMode wrapMode;
 		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
-		public bool enabled { get { return playing; } set { playing = value; } }
 	}
 
 	/// Plays clips: a playing state moves its curves every frame and sends its events' function names to the object.
@@ -95,7 +86,6 @@ namespace UnityEngine
 		List<AnimationState> states = new List<AnimationState>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public void AddClip(AnimationClip clip, string newName)
@@ -108,7 +98,7 @@ namespace UnityEngine
 		{
 			List<AnimationState> old = states;
 			states = new List<AnimationState>();
-			foreach (AnimationState s in old) states.Add(new AnimationState { name = s.name, clip = s.clip, wrapMode = s.wrapMode, speed = s.speed });
+			foreach (AnimationState s in old) states.Add(new AnimationState { name = s.name, clip = s.clip, wrapMode = s.wrapMode });
 		}
 		internal override void OnLive(bool on) { if (on && playAutomatically && clip != null) Play(); }
 
@@ -143,22 +133,14 @@ namespace UnityEngine
 				if (!s.playing || !states.Contains(s)) continue;
 				float len = s.length, from = s.fresh ? s.time - 1e-5f : s.time;
 				s.fresh = false;
-				s.time += dt * s.speed;
+				s.time += dt;
 				float to = s.time;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode != WrapMode.Default ? wrapMode : s.clip.wrapMode;
-				bool loops = mode == WrapMode.Loop;
-				Sample(s.clip, loops && len > 0 ? to % len : Math.Min(to, len));
-				if (!loops && mode != WrapMode.ClampForever && to >= len) Rewind(s);
+				Sample(s.clip, Math.Min(to, len));
+				if (s.wrapMode != WrapMode.ClampForever && to >= len) Rewind(s);
 				int plays = s.plays;
 				foreach (AnimationEvent e in s.clip.events)
 				{
-					int k0 = loops && len > 0 ? (int)Math.Floor(from / len) : 0, k1 = loops && len > 0 ? (int)Math.Floor(to / len) : 0;
-					for (int k = k0; k <= k1; k++)
-					{
-						float at = k * len + e.time;
-						if (at > from && at <= to) Fire(e);
-						if (s.plays != plays || !Alive(this)) break;
-					}
+					if (e.time > from && e.time <= to) Fire(e);
 					if (s.plays != plays || !Alive(this)) break;
 				}
 			}
@@ -197,9 +179,9 @@ namespace UnityEngine
 				MethodInfo m = c is MonoBehaviour ? Player.FindMethod(c.GetType(), e.functionName, 0) : null;
 				if (m == null) continue;
 				got = true;
-				Type pt = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
-				object arg = pt == null ? null : pt == typeof(string) ? e.stringParameter : pt == typeof(float) ? e.floatParameter : (object)e;
-				Player.Invoke(c, m, arg);
+				// The events carry no parameter values: a receiver taking one gets the event itself, or its default.
+				bool takesEvent = m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(AnimationEvent);
+				Player.Invoke(c, m, takesEvent ? e : null);
 			}
 			if (!got) Player.Print("[error] AnimationEvent '" + e.functionName + "' has no receiver! Are you missing a component?");
 		}

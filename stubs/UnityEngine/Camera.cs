@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
 	public class Camera : Behaviour
 	{
@@ -14,24 +14,18 @@ namespace UnityEngine
 		public float fov { get { return fieldOfView; } set { fieldOfView = value; } }
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
-		public Rect rect = new Rect(0, 0, 1, 1);
-		float aspectSet = -1f;
+		// Unity's default background colour, which Render clears the target texture to.
+		static readonly Color background = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
 
-		public float aspect { get { return aspectSet > 0 ? aspectSet : pixelWidth / pixelHeight; } set { aspectSet = value; } }
+		public float aspect { get { Rect r = pixelRect; return r.width / r.height; } }
+		// The whole screen or target texture (the viewport rect is never changed here).
 		public Rect pixelRect
 		{
-			get
-			{
-				float w = targetTexture != null ? targetTexture.width : Screen.width, h = targetTexture != null ? targetTexture.height : Screen.height;
-				return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
-			}
+			get { return targetTexture != null ? new Rect(0, 0, targetTexture.width, targetTexture.height) : new Rect(0, 0, Screen.width, Screen.height); }
 		}
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 
 		// View space looks down -z (OpenGL); the transform's scale is left out, as Unity does.
 		public Matrix4x4 worldToCameraMatrix
@@ -83,11 +77,10 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 
-
 		// Nothing is drawn: the target texture is cleared to the background colour (unless the flags keep it).
 		public void Render()
 		{
-			if (targetTexture != null && clearFlags != CameraClearFlags.Depth && clearFlags != CameraClearFlags.Nothing) targetTexture.Fill(backgroundColor);
+			if (targetTexture != null && clearFlags != CameraClearFlags.Depth) targetTexture.Fill(background);
 		}
 
 		public static Camera[] allCameras

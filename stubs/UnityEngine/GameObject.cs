@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -26,9 +25,7 @@ namespace UnityEngine
 		public Transform transform { get { return tr; } }
 		public Renderer renderer { get { return GetComponent(typeof(Renderer)) as Renderer; } }
 		public Collider collider { get { return GetComponent(typeof(Collider)) as Collider; } }
-		public Camera camera { get { return GetComponent(typeof(Camera)) as Camera; } }
 		public Animation animation { get { return GetComponent(typeof(Animation)) as Animation; } }
-		public GameObject gameObject { get { return this; } }
 
 		/// Unity 3.x: the object's own flag; children keep theirs.
 		public bool active
@@ -78,15 +75,12 @@ namespace UnityEngine
 			foreach (Component c in components) if (t.IsInstanceOfType(c) && Alive(c)) l.Add(c);
 			return l.ToArray();
 		}
-		public T[] GetComponents<T>() where T : Component { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)c); }
 		public Component GetComponentInChildren(Type t)
 		{
 			Component[] all = GetComponentsInChildren(t, false);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public T GetComponentInChildren<T>() where T : Component { return GetComponentInChildren(typeof(T)) as T; }
-		public Component[] GetComponentsInChildren(Type t) { return GetComponentsInChildren(t, false); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive)
+		Component[] GetComponentsInChildren(Type t, bool includeInactive)
 		{
 			List<Component> l = new List<Component>();
 			Collect(t, includeInactive, l);
@@ -107,8 +101,7 @@ namespace UnityEngine
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = AddComponentRaw(t);
 			if (Player.buildDepth == 0 && act) Player.Wake(c);
 			return c;
@@ -132,8 +125,6 @@ namespace UnityEngine
 			if (!Player.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
 				Player.Print("[error] SendMessage " + method + " has no receiver!");
 		}
-		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
@@ -167,27 +158,15 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
-		public Camera camera { get { return go.camera; } }
 		public Animation animation { get { return go.animation; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component[] GetComponents(Type t) { return go.GetComponents(t); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type t) { return go.GetComponentInChildren(t); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type t) { return go.GetComponentsInChildren(t); }
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return go.GetComponentsInChildren(t, includeInactive); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string method) { go.SendMessage(method); }
-		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void SendMessage(string method, SendMessageOptions options) { go.SendMessage(method, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { go.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method) { go.BroadcastMessage(method); }
-		public void BroadcastMessage(string method, object value) { go.BroadcastMessage(method, value); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { go.BroadcastMessage(method, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { go.BroadcastMessage(method, value, options); }
 

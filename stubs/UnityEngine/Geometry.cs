@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: Rect, Bounds, Ray, Plane and GeometryUtility.
-using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -8,25 +6,16 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
-		public float xMin { get { return x; } set { width += x - value; x = value; } }
-		public float yMin { get { return y; } set { height += y - value; y = value; } }
-		public float xMax { get { return x + width; } set { width = value - x; } }
-		public float yMax { get { return y + height; } set { height = value - y; } }
-		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
-		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Rect r && this == r; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
+		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public struct Bounds
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
-		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
+		public Vector3 size { get { return extents * 2f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
 		public void SetMinMax(Vector3 min, Vector3 max) { extents = (max - min) * 0.5f; center = min + extents; }
 		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
 		// The box that holds this one's eight corners carried through m.
@@ -37,33 +26,22 @@ namespace UnityEngine
 				b.Encapsulate(m.MultiplyPoint3x4(center + new Vector3((i & 1) == 0 ? -extents.x : extents.x, (i & 2) == 0 ? -extents.y : extents.y, (i & 4) == 0 ? -extents.z : extents.z)));
 			return b;
 		}
-		public bool Contains(Vector3 p)
-		{
-			Vector3 a = min, b = max;
-			return p.x >= a.x && p.y >= a.y && p.z >= a.z && p.x <= b.x && p.y <= b.y && p.z <= b.z;
-		}
-		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Bounds b && this == b; }
-		public override int GetHashCode() { return center.GetHashCode() ^ (extents.GetHashCode() << 2); }
-		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}
 
 	public struct Ray
 	{
 		Vector3 o, d;
 		public Ray(Vector3 origin, Vector3 direction) { o = origin; d = direction.normalized; }
-		public Vector3 origin { get { return o; } set { o = value; } }
-		public Vector3 direction { get { return d; } set { d = value.normalized; } }
-		public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
+		public Vector3 origin { get { return o; } }
+		public Vector3 direction { get { return d; } }
 	}
 
 	public struct Plane
 	{
 		Vector3 n; float dist;
 		public Plane(Vector3 inNormal, float d) { n = inNormal.normalized; dist = d; }
-		public Vector3 normal { get { return n; } set { n = value; } }
-		public float distance { get { return dist; } set { dist = value; } }
+		public Vector3 normal { get { return n; } }
+		public float distance { get { return dist; } }
 	}
 
 	public static class GeometryUtility

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object o) { return o is Object other ? this == other : (o == null && !Alive(this)); }
@@ -66,15 +65,6 @@ namespace UnityEngine
 			Object copy = (Object)MemberwiseClone();
 			copy.id = ++nextId;
 			copy.name = name + "(Clone)";
-			return copy;
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
 			return copy;
 		}
 

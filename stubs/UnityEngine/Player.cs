@@ -132,7 +132,7 @@ namespace UnityEngine
 				foreach (Coroutine co in coroutines.ToArray())
 				{
 					if (co.done || co.lastFrame == FrameCount) continue;
-					if (co.wait is WWW w && !w.isDone || co.wait is Coroutine c && !c.done) continue;
+					if (co.wait is Coroutine c && !c.done) continue;
 					Resume(co);
 				}
 				foreach (Component c in components.ToArray())

@@ -37,7 +37,6 @@ namespace UnityEngine
 				shared = m;
 				return (Material[])m.Clone();
 			}
-			set { sharedMaterials = value; }
 		}
 
 		public bool isVisible { get { return enabled && gameObject.active; } }
@@ -169,35 +168,26 @@ namespace UnityEngine
 		}
 	}
 
+	// Nothing is drawn, so a shader is only its name.
 	public class Shader : Object
 	{
-		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-		// Every name gives its shader; the same name gives the same one.
-		public static Shader Find(string name)
-		{
-			Shader s;
-			if (!found.TryGetValue(name, out s) || s == null) { s = new Shader(); s.name = name; found[name] = s; }
-			return s;
-		}
+		public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
 	}
 
 	public class Material : Object
 	{
 		internal Renderer owner;
-		public Shader shader;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		// The main colour starts white, as the shaders' _Color does.
-		public Material(Shader shader) { this.shader = shader; colors["_Color"] = Color.white; }
+		public Material(Shader shader) { colors["_Color"] = Color.white; }
 		public Material(Material source)
 		{
-			name = source.name; shader = source.shader;
+			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors); textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets); scales = new Dictionary<string, Vector2>(source.scales);
-			floats = new Dictionary<string, float>(source.floats);
 		}
 
 		static T Get<T>(Dictionary<string, T> d, string name, T none) { T v; return d.TryGetValue(name, out v) ? v : none; }
@@ -205,10 +195,10 @@ namespace UnityEngine
 		public void SetColor(string name, Color color) { colors[name] = color; }
 		public Texture GetTexture(string name) { return Get(textures, name, null); }
 		public void SetTexture(string name, Texture texture) { textures[name] = texture; }
+		public Vector2 GetTextureOffset(string name) { return Get(offsets, name, new Vector2(0, 0)); }
 		public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
+		public Vector2 GetTextureScale(string name) { return Get(scales, name, Vector2.one); }
 		public void SetTextureScale(string name, Vector2 scale) { scales[name] = scale; }
-		public float GetFloat(string name) { return Get(floats, name, 0f); }
-		public void SetFloat(string name, float value) { floats[name] = value; }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static void LoadLevel(int level) { Player.pendingLevel = level; }
-		public static int loadedLevel { get { return Player.LoadedLevel; } }
 		public static void Quit() { Player.quitAsked = true; }
 		public static void OpenURL(string url) { Player.Print("[OpenURL] " + url); }
 		public static void ExternalCall(string functionName, params object[] args)
@@ -73,8 +72,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return downs.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return ups.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return downs.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return ups.Contains(key); }
 		public static float GetAxis(string axisName)
 		{
@@ -82,7 +79,6 @@ namespace UnityEngine
 			throw new ArgumentException("Input Axis " + axisName + " is not setup.");
 		}
 		public static string inputString { get { return typed; } }
-		public static Vector3 acceleration { get { return accel; } }
 		public static DeviceOrientation deviceOrientation { get { return Screen.width >= Screen.height ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait; } }
 	}
 
@@ -100,7 +96,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Player.Print("[log] " + message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Player.Print("[warning] " + message); }
 		public static void LogError(object message) { Player.Print("[error] " + message); }
 		/// Draws in the editor's scene view only: nothing to do here.
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
@@ -140,7 +135,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static string GetString(string key) { return Get(key, ""); }
@@ -150,7 +144,7 @@ namespace UnityEngine
 		public static void DeleteAll() { prefs.Clear(); dirty = true; }
 	}
 
-	/// Assets/Resources/<path>.txt (or .xml, .bytes) gives a TextAsset, .png or .jpg a Texture2D; loaded once.
+	/// Assets/Resources/<path>.txt gives a TextAsset, <path>.png a Texture2D; loaded once.
 	public static class Resources
 	{
 		internal static Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -162,12 +156,12 @@ namespace UnityEngine
 			if (cache.TryGetValue(key, out Object hit) && hit != null) return hit;
 			string file = Path.Combine(Player.AssetsPath, "Resources", path);
 			Object found = null;
-			foreach (string ext in new[] { ".txt", ".xml", ".bytes", ".png", ".jpg" })
+			foreach (string ext in new[] { ".txt", ".png" })
 			{
 				if (!System.IO.File.Exists(file + ext)) continue;
 				byte[] data = System.IO.File.ReadAllBytes(file + ext);
 				Object o;
-				if (ext == ".png" || ext == ".jpg")
+				if (ext == ".png")
 				{
 					Texture2D tex = new Texture2D(2, 2);
 					tex.LoadImage(data);

@@ -3,7 +3,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+	public enum TextAlignment { Left = 0, Right = 2 }
 
 	public class TextMesh : Component
 	{
@@ -17,17 +17,14 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		// A UTF-8 byte order mark is not part of the text.
 		public string text { get { int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0; return Encoding.UTF8.GetString(data, bom, data.Length - bom); } }
-		public byte[] bytes { get { return (byte[])data.Clone(); } }
 	}
 
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public bool enabled = true;
 	}
 
 	public static class Gizmos

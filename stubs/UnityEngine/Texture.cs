@@ -5,8 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -15,14 +14,13 @@ namespace UnityEngine
 		internal int w, h;
 		public int width { get { return w; } }
 		public int height { get { return h; } }
-		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
 
 		internal void Allocate(int width, int height) { w = width; h = height; px = new byte[w * h * 4]; }
+		// Coordinates outside wrap around, as the default Repeat wrap mode does.
 		int Index(int x, int y)
 		{
 			if (w == 0 || h == 0) return -1;
-			if (wrapMode == TextureWrapMode.Repeat) { x = ((x % w) + w) % w; y = ((y % h) + h) % h; }
-			else { x = Mathf.Clamp(x, 0, w - 1); y = Mathf.Clamp(y, 0, h - 1); }
+			x = ((x % w) + w) % w; y = ((y % h) + h) % h;
 			return (y * w + x) * 4;
 		}
 		internal Color Get(int x, int y)
@@ -34,28 +32,23 @@ namespace UnityEngine
 		{
 			int i = Index(x, y);
 			if (i < 0) return;
-			px[i] = B(c.r); px[i + 1] = B(c.g); px[i + 2] = B(c.b); px[i + 3] = B(Opaque ? 1f : c.a);
+			px[i] = B(c.r); px[i + 1] = B(c.g); px[i + 2] = B(c.b); px[i + 3] = B(c.a);
 		}
-		internal virtual bool Opaque { get { return false; } }
 		static byte B(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 		internal void Fill(Color c) { for (int y = 0; y < h; y++) for (int x = 0; x < w; x++) Set(x, y, c); }
 	}
 
 	public class Texture2D : Texture
 	{
-		TextureFormat fmt;
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { fmt = format; Allocate(width, height); }
-		public TextureFormat format { get { return fmt; } }
-		internal override bool Opaque { get { return fmt == TextureFormat.RGB24; } }
+		public Texture2D(int width, int height) { Allocate(width, height); }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		public Color GetPixel(int x, int y) { return Get(x, y); }
 		public void SetPixel(int x, int y, Color color) { Set(x, y, color); }
-		public Color[] GetPixels() { return GetPixels(0, 0, w, h); }
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		public Color[] GetPixels()
 		{
-			Color[] c = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) c[j * blockWidth + i] = Get(x + i, y + j);
+			Color[] c = new Color[w * h];
+			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) c[j * w + i] = Get(i, j);
 			return c;
 		}
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, w, h, colors); }
@@ -99,7 +92,6 @@ namespace UnityEngine
 			try { img = StbImageSharp.ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha); }
 			catch (Exception) { return false; }
 			if (img == null) return false;
-			fmt = TextureFormat.ARGB32;
 			Allocate(img.Width, img.Height);
 			for (int y = 0; y < h; y++) Array.Copy(img.Data, (h - 1 - y) * w * 4, px, y * w * 4, w * 4);
 			return true;
@@ -120,7 +112,7 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { this.depth = depth; Allocate(width, height); }
 		static readonly List<RenderTexture> pool = new List<RenderTexture>();
 		// A released temporary of the same size is handed out again.
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
 		{
 			RenderTexture t = pool.Find(r => r.w == width && r.h == height && r.depth == depthBuffer);
 			if (t == null) return new RenderTexture(width, height, depthBuffer);
