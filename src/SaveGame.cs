@@ -76,17 +76,9 @@ public class SaveGame : MonoBehaviour
 		if(data == null || data == "")
 			return null;
 		
-		try
-		{
-			XmlSerializer xs = new XmlSerializer(type);
-			using(StringReader sr = new StringReader(data))
-				return xs.Deserialize(sr);
-		}
-		catch(System.Exception e)
-		{
-			Debug.LogError("Zly zapis " + key + ": " + e.Message);
-			return null;
-		}
+		XmlSerializer xs = new XmlSerializer(type);
+		using(StringReader sr = new StringReader(data))
+			return xs.Deserialize(sr);
 	}
 	
 	public static void SetObject(string key, object obj)
