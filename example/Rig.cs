@@ -161,13 +161,8 @@ public class Rig
 		Rig r = Build(inv);
 		GameObject g = new GameObject("Picker");
 		Picker p = g.AddComponent<Picker>();
-		p.MeshFilterDzbanka = r.Skin;
-		p.MeshZFreezowany = r.Frozen;
+		r.Wire(p);
 		p.MeshDefaultowy = r.Plain;
-		p.Shadow = r.Shadow;
-		p.PunktyKontrolne = r.Points;
-		p.Stripes = r.Stripes;
-		p.TeksturaKolorow = r.Colors;
 		p.TeksturaMarkera = r.Marker;
 		p.ModelowanieBump = Tex("ModelowanieBump", 1, 1, new Color(0.5f, 0.5f, 1, 1));
 		p.GlinaMaterial = r.Glina.gameObject;
@@ -179,20 +174,25 @@ public class Rig
 	public static LoaderGalerii BuildGallery(Inventory inv) { return (LoaderGalerii)BuildLoader(typeof(LoaderGalerii), inv); }
 	public static ViewerLoader BuildViewer(Inventory inv) { return (ViewerLoader)BuildLoader(typeof(ViewerLoader), inv); }
 
-	/// The gallery's and the viewer's loaders have the same fields for the rig.
 	static Component BuildLoader(System.Type type, Inventory inv)
 	{
 		Rig r = Build(inv);
 		Component c = Make.Obj(type.Name, null, Vector3.zero).AddComponent(type);
 		dynamic l = c;
-		l.MeshZFreezowany = r.Frozen;
-		l.MeshFilterDzbanka = r.Skin;
+		r.Wire(l);
 		l.Freezed = r.Skinned;
-		l.Shadow = r.Shadow;
-		l.PunktyKontrolne = r.Points;
-		l.TeksturaKolorow = r.Colors;
 		l.GlinaMaterial = r.Glina.sharedMaterial;
-		l.Stripes = r.Stripes;
 		return c;
+	}
+
+	/// The fields that Picker and the gallery's and viewer's loaders share, under the same names.
+	void Wire(dynamic script)
+	{
+		script.MeshZFreezowany = Frozen;
+		script.MeshFilterDzbanka = Skin;
+		script.Shadow = Shadow;
+		script.PunktyKontrolne = Points;
+		script.TeksturaKolorow = Colors;
+		script.Stripes = Stripes;
 	}
 }
