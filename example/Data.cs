@@ -7,10 +7,10 @@ using UnityEngine;
 public static class Data
 {
 	/// The "Inventory" GameObject (every level): Kategorie in this order, the last the favourites.
-	///   0 Glinki      ID_CAT_CLAYS      1 Clay_Red (free, DefaultGlina), 2 Clay_White (80)
+	///   0 Glinki      ID_CAT_CLAYS      0 Clay_Red (free, DefaultGlina: a new pot's glinka_id), 1 Clay_White (80)
 	///   1 Farby       ID_CAT_PAINTS     10 red, 11 blue (free), 12 green (30), 13 yellow (30)
 	///   2 WzorkiBasic ID_CAT_BASIC      20 stripes (free), 21 zigzag (40), 22 dots (30)
-	///   3 WzorkiGreek ID_CAT_GREEK      30 meander (60), 31 waves (50)
+	///   3 WzorkiGreek ID_CAT_GREEK      30 meander (60), 31 waves (50, locked until Unlock All or its pref)
 	///   4 Ornaments   ID_CAT_ORNAMENTS  1000 plain pot (free), 1001 amphora (100)
 	///   5 None        ID_CAT_SPECIAL    200 the empty pattern (hidden)
 	///   6 All         ID_CAT_ALL        the favourites: none yet; choosing it lists every pattern
@@ -23,9 +23,11 @@ public static class Data
 		Inventory inv = g.AddComponent<Inventory>();
 		Transform t = g.transform;
 
-		Materialy clayRed = Clay(t, "Clay_Red", 1, 0, "clay_red");
-		Materialy clayWhite = Clay(t, "Clay_White", 2, 80, "clay_white");
+		Materialy clayRed = Clay(t, "Clay_Red", 0, 0, "clay_red");
+		Materialy clayWhite = Clay(t, "Clay_White", 1, 80, "clay_white");
 		inv.DefaultGlina = clayRed;
+		Materialy waves = Pattern(t, "Pattern_Waves", 31, 50, "pattern_waves", 64, 48);
+		waves.Unlocked = false;
 
 		inv.Kategorie = new WzorekCategory[]
 		{
@@ -41,7 +43,7 @@ public static class Data
 				Pattern(t, "Pattern_Dots", 22, 30, "pattern_dots", 32, 16)),
 			Category(ShopCategory.WzorkiGreek, "ID_CAT_GREEK", false, "pattern_meander",
 				Pattern(t, "Pattern_Meander", 30, 60, "pattern_meander", 64, 32),
-				Pattern(t, "Pattern_Waves", 31, 50, "pattern_waves", 64, 48)),
+				waves),
 			Category(ShopCategory.Ornaments, "ID_CAT_ORNAMENTS", true, "orn_amphora",
 				Shape(t, "Ornament_Plain", 1000, 0, "orn_plain", new float[] { 1, 1, 1, 1, 1, 1, 1, 1 }),
 				Shape(t, "Ornament_Amphora", 1001, 100, "orn_amphora", new float[] { 0.7f, 1.15f, 1.3f, 1.15f, 0.8f, 0.55f, 0.6f, 0.85f })),
@@ -115,8 +117,10 @@ public static class Data
 
 	/// The MailBox under the inventory, its mails as Email children; inventory.mailbox is set.
 	///   Mails:     Mail_Welcome (waits on 1 sold pot), Mail_Order (order, 100$, 1 sent pot and an
-	///              accepted reply), Mail_Sale (waits on 1 sold pot), Mail_Last.
-	///   DemoMails: Mail_Welcome, Mail_Order, Mail_DemoLast.
+	///              accepted reply), Mail_Sale, Mail_Market, Mail_Fair (each waits on 1 sold pot),
+	///              Mail_Last.
+	///   DemoMails: the same five, then Mail_DemoLast: the sixth brings the lite's Buyfullversion
+	///              banner (MainmenuPage: MaxMail > 4).
 	public static MailBox BuildMailBox(GameObject inventory)
 	{
 		GameObject g = new GameObject("MailBox");
@@ -135,11 +139,17 @@ public static class Data
 		Email sale = Mail(g.transform, "Mail_Sale", "ID_MAIL_SALE", "anna");
 		sale.WarunekSprzedanychDzbankow = 1;
 
+		Email market = Mail(g.transform, "Mail_Market", "ID_MAIL_MARKET", "anna");
+		market.WarunekSprzedanychDzbankow = 1;
+
+		Email fair = Mail(g.transform, "Mail_Fair", "ID_MAIL_FAIR", "anna");
+		fair.WarunekSprzedanychDzbankow = 1;
+
 		Email last = Mail(g.transform, "Mail_Last", "ID_MAIL_LAST", "anna");
 		Email demoLast = Mail(g.transform, "Mail_DemoLast", "ID_MAIL_DEMO_LAST", "anna");
 
-		box.Mails = new Email[] { welcome, order, sale, last };
-		box.DemoMails = new Email[] { welcome, order, demoLast };
+		box.Mails = new Email[] { welcome, order, sale, market, fair, last };
+		box.DemoMails = new Email[] { welcome, order, sale, market, fair, demoLast };
 
 		Inventory inv = inventory.GetComponent(typeof(Inventory)) as Inventory;
 		if (inv != null)

@@ -76,7 +76,7 @@ public static class Host
 	{
 		string[] a = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return;
-		string rest = a.Length > 1 ? line.Substring(line.IndexOf(a[1], a[0].Length)) : "";
+		string rest = a.Length > 1 ? line.Substring(line.IndexOf(a[1], a[0].Length, StringComparison.Ordinal)) : "";
 		float[] v;
 		switch (a[0])
 		{
@@ -158,7 +158,7 @@ public static class Host
 				GameObject target = GameObject.Find(a[1]);
 				if (target == null) { Player.Print("send: no object " + a[1]); return; }
 				if (a.Length == 3) target.SendMessage(a[2]);
-				else target.SendMessage(a[2], rest.Substring(rest.IndexOf(a[3], a[1].Length + a[2].Length + 1)));
+				else target.SendMessage(a[2], rest.Substring(rest.IndexOf(a[3], a[1].Length + a[2].Length + 1, StringComparison.Ordinal)));
 				Settle(600);
 				return;
 			case "menu":

@@ -411,14 +411,17 @@ public static class Level0
 		return s;
 	}
 
-	/// The order panel rides on the GUI camera holder, so it shows over whichever page is on.
+	/// The order panel rides on the GUI camera holder, so it shows over whichever page is on. The frame
+	/// stands at mid height: its Send button, which OrderPreview puts 1.6 above it (1.9 with the photo
+	/// big), stays below the pages' top corner buttons and the tester console's button, and the frame,
+	/// dragged 2 down at most, stays on the screen.
 	static OrderPreview BuildOrderPreview(Transform holder)
 	{
 		GameObject g = Make.Obj("OrderPreview", holder, new Vector3(0, 0, -1));
 		OrderPreview o = g.AddComponent<OrderPreview>();
 		GameObject anchor = Make.Obj("Left Edge", g.transform, Vector3.zero);
 		Layout(anchor.AddComponent<IPadTransform>(), a => new Vector3(4.5f - (float)(Ortho / a), 0, 0));
-		o.PhotoFrame = Make.Quad("PhotoFrame", anchor.transform, new Vector3(-4.2f, 1.5f, 0), 1.4f, 1.6f);
+		o.PhotoFrame = Make.Quad("PhotoFrame", anchor.transform, new Vector3(-4.2f, 0, 0), 1.4f, 1.6f);
 		o.Photo = Make.Quad("Photo", o.PhotoFrame.transform, new Vector3(0, 0.1f, -0.05f), 0.6f, 0.6f);
 		o.Slider = Make.Obj("Slider", o.PhotoFrame.transform, new Vector3(0, 0, -0.1f));
 		o.Slider.AddComponent<BoxCollider>().size = new Vector3(1.4f, 1.6f, 0.1f);

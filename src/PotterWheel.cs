@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Koło garncarskie: kręci się z prędkością ustawianą przez Picker razy Mnoznik z WheelControl
-/// i podmienia dzbanek na kole chwilę po PodmienDzbanekKolekcja.
+/// i podmienia dzbanek na kole chwilę po PodmienDzbanekKolekcja; dzbanek z kolekcji jest od razu
+/// oceniany względem zamówienia (gwiazdki OrderPreview).
 /// </summary>
 public class PotterWheel : MonoBehaviour
 {
@@ -50,6 +51,7 @@ public class PotterWheel : MonoBehaviour
 		if(id != -1)
 		{
 			Picker.instance.Load("Dzban" + id);
+			OrderPreview.instance.UpdatePodobienswo();
 		}
 		else if(PlayerPrefs.HasKey("TempDzban"))
 		{

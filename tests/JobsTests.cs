@@ -70,6 +70,7 @@ public class JobsTests
 	static bool HasText(string s, string text) { return s.Contains("  \"" + text + "\" ("); }
 	static int Money(string s) { return int.Parse(Line(s, "money:")); }
 	static string Pot(string s) { return Line(s, "pot:"); }
+	static string OrderStars(string s) { return Regex.Match(Line(s, "order:"), @"shape stars \d/5, paint stars \d/5").Value; }
 	static float Height(string s) { return F(Regex.Match(Pot(s), @"height ([\d.]+)").Groups[1].Value); }
 	static float[] Rings(string s) { return Regex.Match(Pot(s), @"rings ([\d. ]+),").Groups[1].Value.Trim().Split(' ').Select(F).ToArray(); }
 	static string Colours(string s) { return Line(s, "  colours:"); }
@@ -283,6 +284,7 @@ public class JobsTests
 		string s = Do("click Create", "click GlinkaSelector", "show");
 		Assert.Equal("level 0 page ItemsSelector", Page(s));
 		Assert.Equal(new[] { "Clay_Red" }, Strip(s, "BrushSelector"));     // the owned clays only
+		Assert.Matches(@"  Clay_Red [^(\n]*selected \(", s);              // a new pot's clay is marked
 		Assert.Contains("clay Clay_Red", Pot(s));
 		Do("click Create", "click MainMenu");
 		Buy("Glinki", "Clay_White");
@@ -452,20 +454,40 @@ public class JobsTests
 		shape = At(Show(), "\"Shape\"");
 		Do("tap " + (shape[0] + 60) + " " + (shape[1] + 40) + " right", "wait 30");
 		Assert.True(photo.localScale.x > small + 0.3f);                     // right click zooms
-		// shaped toward the order: more shape stars; sent: the pot goes, the money comes, the reply
+		Drag(shape[0] + 60, shape[1] + 40, shape[0] - 100, shape[1] + 40, 10, 20);   // back to the left edge
+		string plain = OrderStars(Show());
+		Fire();
+		Photograph();
+		// shaped toward the order: more shape stars
+		Do("click MainMenu", "click Create");
 		Raise(4);
 		s = Show();
 		Assert.True(stars(s, At(s, "\"Shape\"")) > shapeStars, s);
+		string raised = OrderStars(s);
 		Fire();
 		Photograph();
-		int money = Money(Show());
-		s = Do("click SellOrdered", "show");
+		// with the order open in the collection, a tap on the tester console's button (its upper part)
+		// sends nothing (closing the console taps the page's Menu button under it)
+		int[] console = At(Show(), "gui Button \"Console\"");
+		Do("tap " + console[0] + " " + (console[1] + 8));
+		Assert.False(HasText(Show(), "Sending..."));
+		Tap("gui Button \"Exit Console\"");
+		Do("click YourCollection");
+		// the stars are the tapped pot's, as the modeling page rated it
+		Tap("Dzban1");
+		Assert.Equal(plain, OrderStars(Do("wait 10", "show")));
+		Tap("Dzban2");
+		Assert.Equal(raised, OrderStars(Do("wait 10", "show")));
+		// the frame's Send button sends the selected pot: it goes, the money comes, the reply
+		s = Show();
+		int money = Money(s);
+		int[] send = Regex.Matches(Line(s, "buttons:"), @"SellOrdered\((\d+),(\d+)\)").Select(m => new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) }).First(p => p[0] < 480);   // the frame's, not the page's
+		s = Do("tap " + send[0] + " " + send[1], "show");
 		Assert.True(HasText(s, "Sending..."));
-		Assert.Equal("", Line(s, "collection:"));
+		Assert.Equal("Dzban1(photo)", Line(s, "collection:"));
 		s = Do("wait 150", "show");
 		Assert.Equal(money + 100, Money(s));
-		Assert.Equal("level 0 page MainMenu", Page(s));
-		s = Do("click EmailBox", "click PrevMail", "show");
+		s = Do("click MainMenu", "click EmailBox", "click PrevMail", "show");
 		Assert.Contains("mail 2/3: from \"Tom Green\"", s);
 		Assert.StartsWith("Thank you!", MailReply(s));
 	}
@@ -645,8 +667,10 @@ public class JobsTests
 		Tap("gui TextField");
 		Do("type 99");
 		Tap("gui Button \"Set Quest\"");
-		Assert.Equal(3, SaveGame.MaxMail);                                  // clamped to the last mail
-		Assert.Contains("gui TextField \"3\"", Show());
+		Assert.Equal(5, SaveGame.MaxMail);                                  // clamped to the last mail
+		Assert.Contains("gui TextField \"5\"", Show());
+		Tap("gui TextField");
+		Assert.Contains("gui TextField \"\"", Do("type \b", "show"));      // a backspace empties it, shown at once
 		Tap("gui Button \"Always OK = 1\"");
 		Assert.Equal(1, PlayerPrefs.GetInt("PotAlwaysOK"));
 		Tap("gui Button \"Always OK = 0\"");
@@ -656,15 +680,18 @@ public class JobsTests
 		Assert.DoesNotContain("Game Center", Tap("gui Button \"Set All Achievements\""));   // no-ops here
 		Assert.Contains("Game Center: achievements reset", Tap("gui Button \"Reset Achievements\""));
 		Tap("gui Button \"Exit Console\"");
-		// Unlock All unlocks a locked item (its category comes to the shop); quitting locks it again
-		Materialy clay = GameObject.Find("Clay_White").GetComponent<Materialy>();
-		clay.Unlocked = false;                                              // as a scene with it locked
-		Assert.DoesNotContain("Glinki", Strip(Do("click Shop", "show"), "ShopCategorySelector"));
+		// Unlock All brings the locked Pattern_Waves to the shop; quitting locks it again
+		Do("click Shop");
+		Tap("WzorkiGreek");
+		Assert.Equal(new[] { "Pattern_Meander" }, Strip(Show(), "ShopItemSelector"));
 		Do("click MainMenu");
 		Console("Unlock All");
-		Assert.Contains("Glinki", Strip(Do("click Shop", "show"), "ShopCategorySelector"));
+		Do("click Shop");
+		Tap("WzorkiGreek");
+		Assert.Equal(new[] { "Pattern_Meander", "Pattern_Waves" }, Strip(Show(), "ShopItemSelector"));
+		Materialy waves = GameObject.Find("Pattern_Waves").GetComponent<Materialy>();
 		Do("click MainMenu", "quit");
-		Assert.False(clay.Unlocked);
+		Assert.False(waves.Unlocked);
 		Start();                                                            // Delete Save empties the storage
 		Console("100000$", "Delete Save");
 		Assert.Equal(0, Money(Show()));
@@ -733,7 +760,7 @@ public class JobsTests
 		pot.height = 0.6f;
 		float[] rings = { 0.8f, 1.2f, 1.5f, 1.3f, 1.0f, 0.7f, 0.6f, 0.9f };
 		for (int i = 0; i < 8; i++) pot.Skale[i] = new Vector3(rings[i], 1, rings[i]);
-		pot.glinka_id = 2;
+		pot.glinka_id = 1;
 		pot.ornament_id = 1001;
 		for (int i = 10; i < 14; i++) pot.save_farby[i] = new Color(0, 0, 1, 1);
 		pot.save_wzorkow[20].material_id = pot.save_wzorkow[21].material_id = 21;
@@ -815,8 +842,12 @@ public class JobsTests
 		Console("100000$");
 		Assert.Equal(new[] { "Glinki", "Farby", "WzorkiBasic" }, Strip(Do("click Shop", "show"), "ShopCategorySelector"));
 		Do("click MainMenu");
-		Console("gui TextField", "type 9", "Set Quest");
-		Assert.Contains("mail 3/3: from \"Anna, the potter\", topic \"The lite version\"", Do("click EmailBox", "show"));
+		// at the fifth mail a sold pot brings the sixth, the last, and the Buyfullversion banner
+		Console("gui TextField", "type 4", "Set Quest");
+		Assert.False(HasText(Show(), "Get the full version!"));
+		s = Do("click YourCollection", "click Auction", "click SellDone", "click MainMenu", "show");
+		Assert.True(HasText(s, "Get the full version!"), s);
+		Assert.Contains("mail 6/6: from \"Anna, the potter\", topic \"The lite version\"", Do("click EmailBox", "show"));
 	}
 
 	/// Level 0 loaded again after the gallery: the kept TextManager drives the new scene's flags, and

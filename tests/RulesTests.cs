@@ -50,15 +50,15 @@ public class RulesTests
 		TestWorld.Start();
 		MailBox box = MailBox.instance;
 		Email[] m = box.Mails;
-		Assert.Equal(4, m.Length);
+		Assert.Equal(6, m.Length);
 
 		// an empty list is rebuilt from the unlocked mails only, in array order
 		PlayerPrefs.SetString("UnlockedEmails", "");
 		MailBox.MailsNo = 0;
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < m.Length; i++)
 		{
 			PlayerPrefs.DeleteKey(m[i].name);
-			m[i].Unlocked = i % 2 == 0;
+			m[i].Unlocked = i == 0 || i == 2;
 		}
 		Assert.Equal(2, box.getMailsNo());
 		Assert.Equal("0,2,", PlayerPrefs.GetString("UnlockedEmails"));
@@ -235,7 +235,6 @@ public class RulesTests
 		PlayerPrefs.SetInt("ItemKupiony12", 1);                   // Paint_Green bought
 		PlayerPrefs.SetInt("ItemKupiony21", 1);                   // all priced basic patterns bought
 		PlayerPrefs.SetInt("ItemKupiony22", 1);
-		inv.getInventoryItemByID(31).Unlocked = false;            // Pattern_Waves locked
 		Host.Run("wait 5");
 		Host.Run("click Shop");
 		ShopPage shop = (ShopPage)UnityEngine.Object.FindObjectOfType(typeof(ShopPage));
@@ -248,7 +247,7 @@ public class RulesTests
 		Assert.Equal(new[] { "Glinki", "Farby", "WzorkiGreek", "Ornaments" }, cats);
 
 		Assert.Equal(new[] { 13 }, Offered(shop, ShopCategory.Farby));
-		Assert.Equal(new[] { 30 }, Offered(shop, ShopCategory.WzorkiGreek));
+		Assert.Equal(new[] { 30 }, Offered(shop, ShopCategory.WzorkiGreek));   // Pattern_Waves locked in the data
 		Assert.Equal(new[] { 1001 }, Offered(shop, ShopCategory.Ornaments));
 		// unlocked by its name in PlayerPrefs, as the game unlocks items
 		PlayerPrefs.SetInt("Pattern_Waves", 1);
@@ -287,7 +286,7 @@ public class RulesTests
 		pk.height_control = 0.55f;
 		for (int i = 0; i < 8; i++)
 			pk.PunktyKontrolne[i].localScale = new Vector3(0.6f + 0.2f * i, 1, 0.65f + 0.2f * i);
-		pk.wybrana_glina = inv.getInventoryItemByID(2);           // Clay_White
+		pk.wybrana_glina = inv.getInventoryItemByID(1);           // Clay_White
 		DzbanekSave save = pk.getSave();
 		save.ornament_id = 1001;                                  // the amphora
 		Band(colors, 3, Color.red);
@@ -315,7 +314,7 @@ public class RulesTests
 		Assert.Equal(0.55f, pk.height_control, 3);
 		for (int i = 0; i < 8; i++)
 			Assert.Equal(new Vector3(0.6f + 0.2f * i, 1, 0.65f + 0.2f * i), pk.PunktyKontrolne[i].localScale);
-		Assert.Equal(2, pk.wybrana_glina.id);
+		Assert.Equal(1, pk.wybrana_glina.id);
 		Materialy_Ornament amphora = (Materialy_Ornament)inv.getInventoryItemByID(1001).GetComponent(typeof(Materialy_Ornament));
 		Assert.Same(amphora.Mesh, pk.MeshFilterDzbanka.sharedMesh);
 		Assert.Equal(painted, colors.GetPixels());

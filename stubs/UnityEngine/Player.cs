@@ -140,6 +140,7 @@ namespace UnityEngine
 				Pass("LateUpdate");
 				GUI.BeginFrame();
 				Pass("OnGUI");
+				GUI.EndFrame();
 				foreach (Object o in toDestroy.ToArray()) Object.DestroyImmediate(o);
 				toDestroy.Clear();
 				Compact();
