@@ -153,8 +153,7 @@ namespace UnityEngine
 				Transform target = b.path == "" ? transform : transform.Find(b.path);
 				Component comp = target != null ? target.GetComponent(b.type) : null;
 				if (comp == null) continue;
-				string prop = b.property.Replace("m_LocalPosition", "localPosition").Replace("m_LocalScale", "localScale");
-				try { SetPath(comp, prop.Split('.'), 0, b.curve.Evaluate(t)); }
+				try { SetPath(comp, b.property.Split('.'), 0, b.curve.Evaluate(t)); }
 				catch (Exception e) { Player.Report(e); }
 			}
 		}

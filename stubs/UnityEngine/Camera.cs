@@ -87,7 +87,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				return FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled && c.gameObject.active).OrderBy(c => c.depth).ToArray();
+				return FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ToArray();
 			}
 		}
 		public static Camera main { get { return allCameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera"); } }

@@ -142,7 +142,7 @@ namespace UnityEngine
 		internal void DestroyNow()
 		{
 			if (destroyed) return;
-			foreach (Component c in components.ToArray()) if (!(c is Transform)) c.DestroyNow();
+			foreach (Component c in components.ToArray()) c.DestroyNow();
 			foreach (Transform c in tr.children.ToArray()) c.gameObject.DestroyNow();
 			if (tr.parentT != null) tr.parentT.children.Remove(tr);
 			tr.destroyed = true;

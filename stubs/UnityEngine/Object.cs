@@ -50,7 +50,7 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type t)
 		{
 			List<Object> found = new List<Object>();
-			foreach (GameObject g in Player.objects.ToArray())
+			foreach (GameObject g in Player.objects)
 			{
 				if (!Alive(g) || !g.active) continue;
 				if (t.IsInstanceOfType(g)) found.Add(g);
@@ -116,7 +116,7 @@ namespace UnityEngine
 				bool script = t.Assembly != engine;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (script && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly)) continue;
+					if (script && (!Serialized(f) || f.IsInitOnly)) continue;
 					object v = f.GetValue(from);
 					if (script && !Serializable(v)) continue;
 					f.SetValue(to, CopyValue(v, map, script));
@@ -125,12 +125,14 @@ namespace UnityEngine
 			to.OnCloned();
 		}
 
+		// the fields Unity serializes: public or [SerializeField], not [NonSerialized]
+		static bool Serialized(FieldInfo f) { return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized; }
 		static bool Serializable(object v)
 		{
-			if (v == null || v is Object || v is string || v.GetType().IsValueType) return true;
+			if (v == null) return true;
 			if (v is Array a) return Serializable(a.GetType().GetElementType());
 			if (v is IList && v.GetType().IsGenericType) return Serializable(v.GetType().GetGenericArguments()[0]);
-			return v.GetType().IsSerializable && !(v is IEnumerable);
+			return Serializable(v.GetType());
 		}
 		static bool Serializable(Type t)
 		{
@@ -159,7 +161,7 @@ namespace UnityEngine
 			if (!deep) return v;
 			object copy = Activator.CreateInstance(v.GetType(), true);
 			foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && Serializable(f.GetValue(v)))
+				if (Serialized(f) && Serializable(f.GetValue(v)))
 					f.SetValue(copy, CopyValue(f.GetValue(v), map, true));
 			return copy;
 		}

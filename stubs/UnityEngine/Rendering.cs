@@ -195,9 +195,7 @@ namespace UnityEngine
 		public void SetColor(string name, Color color) { colors[name] = color; }
 		public Texture GetTexture(string name) { return Get(textures, name, null); }
 		public void SetTexture(string name, Texture texture) { textures[name] = texture; }
-		public Vector2 GetTextureOffset(string name) { return Get(offsets, name, new Vector2(0, 0)); }
 		public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
-		public Vector2 GetTextureScale(string name) { return Get(scales, name, Vector2.one); }
 		public void SetTextureScale(string name, Vector2 scale) { scales[name] = scale; }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }

@@ -35,8 +35,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; internal set; } = 960;
-		public static int height { get; internal set; } = 640;
+		public static int width { get; internal set; }
+		public static int height { get; internal set; }
 		public static ScreenOrientation orientation { get { return width >= height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait; } }
 	}
 
@@ -79,7 +79,7 @@ namespace UnityEngine
 			throw new ArgumentException("Input Axis " + axisName + " is not setup.");
 		}
 		public static string inputString { get { return typed; } }
-		public static DeviceOrientation deviceOrientation { get { return Screen.width >= Screen.height ? DeviceOrientation.LandscapeLeft : DeviceOrientation.Portrait; } }
+		public static DeviceOrientation deviceOrientation { get { return (DeviceOrientation)Screen.orientation; } }
 	}
 
 	public static class iPhoneInput
