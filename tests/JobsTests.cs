@@ -20,12 +20,7 @@ public class JobsTests
 	/// A fresh world on a new data folder, or (restart) the game started again on the same one.
 	void Start(bool viewer = false, bool lite = false, bool restart = false)
 	{
-		TextWriter old = Player.Out;
-		StringWriter printed = new StringWriter();
-		Player.Out = printed;
-		try { if (restart) TestWorld.Restart(dir, viewer, lite); else dir = TestWorld.Start(viewer, lite); }
-		finally { Player.Out = old; }
-		Assert.DoesNotContain("[exception]", printed.ToString());
+		if (restart) TestWorld.Restart(dir, viewer, lite); else dir = TestWorld.Start(viewer, lite);
 	}
 
 	/// Runs typed commands; returns what they printed. An exception, a button not on the screen or a
@@ -111,10 +106,12 @@ public class JobsTests
 	/// Reads the first mail (Create shows after it) and goes back to the main menu.
 	void ReadFirstMail() { Do("click EmailBox", "click MainMenu"); }
 
-	/// Drags on the pot from its base upwards: each drag raises the height by about 0.14.
-	void Raise(int drags)
+	/// Drags on the pot from its base upwards: each drag raises the height by about 0.14. Returns the screen after.
+	string Raise(int drags)
 	{
-		for (int i = 0; i < drags; i++) { int[] r = RingsOnScreen(Show())[0]; Drag(r[0] + 20, r[2] + 16, r[0] + 20, r[2] + 216, 20); }
+		string s = Show();
+		for (int i = 0; i < drags; i++) { int[] r = RingsOnScreen(s)[0]; s = Drag(r[0] + 20, r[2] + 16, r[0] + 20, r[2] + 216, 20); }
+		return s;
 	}
 
 	/// Fires the pot; it ends on the painting page, or in the gallery when no paint or pattern is owned.
@@ -148,8 +145,8 @@ public class JobsTests
 		Do("click MainMenu");
 	}
 
-	/// Paints a band at a ring with the selected paint: the pointer held on the pot.
-	void PaintBand(int ring, int frames) { int[] r = RingsOnScreen(Show())[ring]; Drag(r[0] + 10, r[2], r[0] + 10, r[2], frames); }
+	/// Paints a band at a ring with the selected paint: the pointer held on the pot. Returns the screen after.
+	string PaintBand(int ring, int frames) { int[] r = RingsOnScreen(Show())[ring]; return Drag(r[0] + 10, r[2], r[0] + 10, r[2], frames); }
 
 	/// A new pot fired, a band painted blue, back on the painting page (a paint bought first).
 	string PaintBlue()
@@ -248,8 +245,7 @@ public class JobsTests
 		Assert.True(Mathf.Abs(Turn(y0, wheel.eulerAngles.y)) > Mathf.Abs(idle) * 4);   // faster while shaping
 		// up raises the pot, in narrows a ring, out widens one: the tutorial follows
 		float h = Height(s);
-		Raise(5);
-		s = Show();
+		s = Raise(5);
 		Assert.True(Height(s) > 0.7f && Height(s) > h + 0.4f, Pot(s));
 		Assert.True(HasText(s, "Push the clay in to make the pot narrower"), s);
 		r = RingsOnScreen(s)[3];
@@ -339,11 +335,9 @@ public class JobsTests
 		// paint builds up in the bands; Undo takes back the last stroke
 		Do("click ColorsSelector");
 		Tap("Paint_Blue");
-		PaintBand(4, 40);
-		string once = Colours(Show());
+		string once = Colours(PaintBand(4, 40));
 		Assert.NotEqual("0-31 ffffff", once);
-		PaintBand(6, 20);
-		Assert.NotEqual(once, Colours(Show()));
+		Assert.NotEqual(once, Colours(PaintBand(6, 20)));
 		Assert.Equal(once, Colours(Do("wait 5", "click Undo", "show")));
 		// a pattern marks stripes and is laid on release; Undo takes it back
 		Do("click Create", "click BrushesSelector");
@@ -448,20 +442,19 @@ public class JobsTests
 		Func<string, int[], int> stars = (t, row) => Regex.Matches(t, "^  \"\\*\" \\(\\d+," + row[1] + "\\)", RegexOptions.Multiline).Count;
 		Assert.Equal(5, stars(s, paint));                                   // unpainted, as the order
 		int shapeStars = stars(s, shape);
-		Assert.True(At(Drag(shape[0] + 60, shape[1] + 40, shape[0] + 160, shape[1] + 40, 10, 20), "\"Shape\"")[0] > shape[0] + 50);   // drag moves it
+		int[] moved = At(Drag(shape[0] + 60, shape[1] + 40, shape[0] + 160, shape[1] + 40, 10, 20), "\"Shape\"");
+		Assert.True(moved[0] > shape[0] + 50);                              // drag moves it
+		shape = moved;
 		Transform photo = OrderPreview.instance.Photo.transform;
 		float small = photo.localScale.x;
-		shape = At(Show(), "\"Shape\"");
 		Do("tap " + (shape[0] + 60) + " " + (shape[1] + 40) + " right", "wait 30");
 		Assert.True(photo.localScale.x > small + 0.3f);                     // right click zooms
-		Drag(shape[0] + 60, shape[1] + 40, shape[0] - 100, shape[1] + 40, 10, 20);   // back to the left edge
-		string plain = OrderStars(Show());
+		string plain = OrderStars(Drag(shape[0] + 60, shape[1] + 40, shape[0] - 100, shape[1] + 40, 10, 20));   // back to the left edge
 		Fire();
 		Photograph();
 		// shaped toward the order: more shape stars
 		Do("click MainMenu", "click Create");
-		Raise(4);
-		s = Show();
+		s = Raise(4);
 		Assert.True(stars(s, At(s, "\"Shape\"")) > shapeStars, s);
 		string raised = OrderStars(s);
 		Fire();
@@ -477,9 +470,9 @@ public class JobsTests
 		Tap("Dzban1");
 		Assert.Equal(plain, OrderStars(Do("wait 10", "show")));
 		Tap("Dzban2");
-		Assert.Equal(raised, OrderStars(Do("wait 10", "show")));
+		s = Do("wait 10", "show");
+		Assert.Equal(raised, OrderStars(s));
 		// the frame's Send button sends the selected pot: it goes, the money comes, the reply
-		s = Show();
 		int money = Money(s);
 		int[] send = Regex.Matches(Line(s, "buttons:"), @"SellOrdered\((\d+),(\d+)\)").Select(m => new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) }).First(p => p[0] < 480);   // the frame's, not the page's
 		s = Do("tap " + send[0] + " " + send[1], "show");
@@ -681,14 +674,11 @@ public class JobsTests
 		Assert.Contains("Game Center: achievements reset", Tap("gui Button \"Reset Achievements\""));
 		Tap("gui Button \"Exit Console\"");
 		// Unlock All brings the locked Pattern_Waves to the shop; quitting locks it again
-		Do("click Shop");
-		Tap("WzorkiGreek");
-		Assert.Equal(new[] { "Pattern_Meander" }, Strip(Show(), "ShopItemSelector"));
+		Func<string[]> greek = () => { Do("click Shop"); Tap("WzorkiGreek"); return Strip(Show(), "ShopItemSelector"); };
+		Assert.Equal(new[] { "Pattern_Meander" }, greek());
 		Do("click MainMenu");
 		Console("Unlock All");
-		Do("click Shop");
-		Tap("WzorkiGreek");
-		Assert.Equal(new[] { "Pattern_Meander", "Pattern_Waves" }, Strip(Show(), "ShopItemSelector"));
+		Assert.Equal(new[] { "Pattern_Meander", "Pattern_Waves" }, greek());
 		Materialy waves = GameObject.Find("Pattern_Waves").GetComponent<Materialy>();
 		Do("click MainMenu", "quit");
 		Assert.False(waves.Unlocked);

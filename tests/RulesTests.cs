@@ -230,7 +230,6 @@ public class RulesTests
 	public void ShopOffersOnlyUnlockedUnboughtPricedItems()
 	{
 		TestWorld.Start();
-		Inventory inv = Inventory.instance;
 		SaveGame.changeKapucha(500);
 		PlayerPrefs.SetInt("ItemKupiony12", 1);                   // Paint_Green bought
 		PlayerPrefs.SetInt("ItemKupiony21", 1);                   // all priced basic patterns bought

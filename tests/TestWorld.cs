@@ -16,14 +16,20 @@ public static class TestWorld
 		Player.AssetsPath = Path.Combine(Repo(), "Assets"); // the build output may sit outside the repo
 		string dir = Path.Combine(Path.GetTempPath(), "pottery-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
-		Host.Start(dir, viewer, lite);
+		Restart(dir, viewer, lite);
 		return dir;
 	}
 
 	/// Starts the game again on the data folder of an earlier start: the phone's storage kept over a restart.
+	/// A start that prints an exception fails the test.
 	public static void Restart(string dir, bool viewer = false, bool lite = false)
 	{
-		Host.Start(dir, viewer, lite);
+		TextWriter old = Player.Out;
+		StringWriter printed = new StringWriter();
+		Player.Out = printed;
+		try { Host.Start(dir, viewer, lite); }
+		finally { Player.Out = old; }
+		Assert.DoesNotContain("[exception]", printed.ToString());
 	}
 
 	static string Repo([CallerFilePath] string file = "")
