@@ -41,7 +41,7 @@ public class CollectionPage : MonoBehaviour {
 			PhotoButton.SetActiveRecursively(true);
 			MailButton.SetActiveRecursively(false);		
             
-            if(!SaveGame.instance.Demo)
+            if(!SaveGame.instance.Demo && Application.platform != RuntimePlatform.OSXPlayer && Application.platform != RuntimePlatform.WindowsPlayer)
             {   
                 if (GameCenterObject.instance.internetReachability) { 
                     ShareButton.SetActiveRecursively(true);

@@ -107,6 +107,12 @@ public class ComunityPage : MonoBehaviour {
             fs.Read(bytess, 0, (int)fs.Length);
             fs.Close();
         }
+        else
+        {
+            // no photo to post: the wall post fails
+            Facebook.instance.SetStatus(-1);
+            yield break;
+        }
         PNG.correctCRCsInPNG(bytess);        
         string name = Guid.NewGuid().ToString();
         WWWForm form = new WWWForm();
@@ -116,6 +122,11 @@ public class ComunityPage : MonoBehaviour {
         WWW w = new WWW(url, form);
         PlayerPrefs.SetString("FBWallPost", name);
         yield return w;
+        if (w.error != null)
+        {
+            Facebook.instance.SetStatus(-1);
+            yield break;
+        }
         Facebook.instance.PostWall();
         bytess = null;
     }
@@ -143,6 +154,8 @@ public class ComunityPage : MonoBehaviour {
         string url = "http://www.gallery.example/user/add-pot";
         WWW w = new WWW(url, form);
         yield return w;
+        if (w.error != null)
+            yield break;
         SaveGame.PublishedDzbaneksNo++;
         if(!SaveGame.instance.Demo)
         {

@@ -20,6 +20,7 @@ public class GalleryMenu : MonoBehaviour
     public GameObject ExitButton; 
     public Camera PhotoShootCamera;
     public GameObject ThePhoto;
+    private Texture2D photo;
     private bool ObligatoryPhoto;
     public GalleryScreenFader FlashFade;
     public Camera MainCamera;
@@ -245,10 +246,14 @@ public class GalleryMenu : MonoBehaviour
         RenderTexture.active = tmpRT;
         Texture2D image = new Texture2D(tmpRT.width, tmpRT.height, TextureFormat.ARGB32, false);
         image.ReadPixels(new Rect(0, 0, tmpRT.width, tmpRT.height), 0, 0);
+        image.Apply();
         RenderTexture.active = null;
         this.PhotoShootCamera.targetTexture = null;
 
         this.ThePhoto.renderer.material.SetTexture("_MainTex", image);
+        // The photo it replaces (a retake's) is no longer shown.
+        Destroy(this.photo);
+        this.photo = image;
 
 
         RenderTexture.ReleaseTemporary(tmpRT);

@@ -497,6 +497,8 @@ public class GameMenu : MonoBehaviour
             //Close the File Stream
             fs.Close();
         }
+        else
+            yield break; // no photo to send
         PNG.correctCRCsInPNG(bytess); // fixes the PNG before using it
 
 
@@ -522,9 +524,11 @@ public class GameMenu : MonoBehaviour
 
         // www init
         WWW w = new WWW(url, form);
-        // The mail is composed only after the upload request finishes. Its {0} placeholder
+        // The mail is composed only after the upload request has gone through. Its {0} placeholder
         // receives "<date folder>/<guid>".
         yield return w;
+        if (w.error != null)
+            yield break;
 
         // magic - to jest SetString (czyli ustawiajcie ValueString)
         PlayerPrefs.SetString("MailImage", file_name + ".png");
