@@ -91,9 +91,9 @@ public class Console : MonoBehaviour {
 			
 			
 			stringToEdit = GUI.TextField (new Rect (110, 260, 30, 30), stringToEdit, 25);
+			int quest;
 			if (GUI.Button (new Rect (0, 260, 100, 30), "Set Quest"))
-				if (stringToEdit.Length > 0) {
-					int quest = int.Parse (stringToEdit);
+				if (int.TryParse (stringToEdit, out quest)) {
 					// The quest number is clamped to a valid mail index; for example, 99 with 20
 					// mails gives 19.
 					SaveGame.MaxMail = Mathf.Clamp (quest, 0, (Inventory.instance.mailbox.getMailsNo()-1));

@@ -145,9 +145,9 @@ public class MainmenuPage : MonoBehaviour
     {
         new_email.UpdateColors(1f);
 
-        // The last mail index is Length-1, so MaxMail never advances past it; reaching it goes to
-        // the else branch instead.
-        if (SaveGame.MaxMail < Inventory.instance.mailbox.Mails.Length-1)
+        // The last mail index is Length-1 of the build's list (DemoMails in the lite build), so
+        // MaxMail never advances past it; reaching it goes to the else branch instead.
+        if (SaveGame.MaxMail < (SaveGame.instance.Demo ? Inventory.instance.mailbox.DemoMails : Inventory.instance.mailbox.Mails).Length-1)
         {
             if (SaveGame.SentDzbaneksNo >= Inventory.instance.current_mail.WarunekWyslanychDzbankow && SaveGame.SoldDzbaneksNo >= Inventory.instance.current_mail.WarunekSprzedanychDzbankow)
             {

@@ -132,10 +132,9 @@ public class MenuSelector : MonoBehaviour
 		
 		if (Input.GetMouseButtonUp(0))
 		{		
-			grabbed = false;
-			// A tap counts only if the release lands on the strip within 0.1 units of where the
-			// press began, so drags do not select; the item is then hit on layer 11.
-			if (this.collider.Raycast(Camera.allCameras[1].ScreenPointToRay(screenPosition), out hit, Mathf.Infinity) && 
+			// A tap counts only if the press began on the strip and the release lands on it within
+			// 0.1 units of that point, so drags do not select; the item is then hit on layer 11.
+			if (grabbed && this.collider.Raycast(Camera.allCameras[1].ScreenPointToRay(screenPosition), out hit, Mathf.Infinity) && 
 				Vector3.Distance (grab_start_point, hit.point) < 0.1f &&				
             	Physics.Raycast(Camera.allCameras[1].ScreenPointToRay(screenPosition), out hit, Mathf.Infinity, 1 << 11)) 
 			{
@@ -189,7 +188,7 @@ public class MenuSelector : MonoBehaviour
 					Invoke("Reactivate", 1.0f);
 				}
 				
-				if (itemselectora.ButtonMode == SelectorButtonMode.SelectMaterialCategory && itemselectora != getSelection())
+				if (itemselectora.ButtonMode == SelectorButtonMode.SelectMaterialCategory && itemselectora != prev_category_selection)
 				{
 					if (prev_category_selection != null)
 					{
@@ -204,6 +203,7 @@ public class MenuSelector : MonoBehaviour
 					}
 				}
             }
+			grabbed = false;
 		}
 		
 		// Clamping happens only while the button is up, so the strip can be dragged past its ends

@@ -69,9 +69,8 @@ public class MenuSelectorItem : MonoBehaviour
 				disabled_blend = Mathf.Lerp (disabled_blend, 0.2f, 0.2f);
 				renderer.material.SetColor("_Color", wypod);
 			}
-			// Strict less-than, so at a price equal to the player's money neither branch runs and
-			// the alpha stays where it is.
-			if (material.Cena < SaveGame.getKapucha())
+			// Affordable at a price equal to the player's money, as the shop's selection rule has it.
+			if (material.Cena <= SaveGame.getKapucha())
 			{
 				Color wypod = Color.white;
 				wypod.a = renderer.material.GetColor("_Color").a;

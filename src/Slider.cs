@@ -18,6 +18,7 @@ public class Slider : MonoBehaviour {
 		iPT = (IPadTransform)((transform as Transform).GetComponent(typeof(IPadTransform)));
 		HidePos = iPT.getLocalPos();
 		ShowPos = HidePos - SpanVec;
+		CurrPos = HidePos;
 	}
 	
 	// Update is called once per frame

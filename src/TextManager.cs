@@ -468,52 +468,52 @@ public class TextManager : MonoBehaviour
         //english
         reader = new StreamReader(path + "loc_en.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.English);
-        reader = null;
+        reader.Close();
 
         //french
         reader = new StreamReader(path + "loc_fr.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.French);
-        reader = null;
+        reader.Close();
 
         //german
         reader = new StreamReader(path + "loc_de.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.German);
-        reader = null;
+        reader.Close();
 
         //spanish
         reader = new StreamReader(path + "loc_es.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.Spanish);
-        reader = null;
+        reader.Close();
 
         //italian
         reader = new StreamReader(path + "loc_it.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.Italian);
-        reader = null;
+        reader.Close();
 
         //jp
         reader = new StreamReader(path + "loc_jp.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.Japanese);
-        reader = null;
+        reader.Close();
 
         //cs
         reader = new StreamReader(path + "loc_cs.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.SimplifiedChinese);
-        reader = null;
+        reader.Close();
 
         //pl
         reader = new StreamReader(path + "loc_pl.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.Polish);
-        reader = null;
+        reader.Close();
 
         //ar
         reader = new StreamReader(path + "loc_ar.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.Arabic);
-        reader = null;
+        reader.Close();
 
         //LanguageIDs
         reader = new StreamReader(path + "loc_ids.txt");
         ParseLanguage(reader.ReadToEnd(), LanguageID.LanguageIDs);
-        reader = null;
+        reader.Close();
 
     }
 

@@ -23,11 +23,8 @@ public class TextSettings : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		UseScrollShader = false;
 		mActive = false;
 		mAngle = 0;
-		mIsEmailScale = false;
-		mAlignment = TextAlignment.Left;
 		OriginalScale = transform.localScale;
 		SetTextScale();
 	}

@@ -56,6 +56,8 @@ public class WlatujacyButton : MonoBehaviour {
             started = false;
             ToggleHide();
         }
+        else if (Input.GetMouseButtonUp(0))
+            started = false;
     }
 
     void ToggleHide()
