@@ -128,6 +128,9 @@ public class LoaderGalerii : MonoBehaviour
 			
 			Materialy glinka_id = Inventory.instance.getInventoryItemByID(save.glinka_id);
 			
+			//zrob placeholder glina jezeli load failed
+			if(glinka_id == null)
+				glinka_id = Inventory.instance.DefaultGlina;
 			
 			if(glinka_id != null)
 			{
@@ -139,7 +142,8 @@ public class LoaderGalerii : MonoBehaviour
 				GlinaMaterial.SetTexture("_MainTex", (Texture2D)Resources.Load("_brushes/" + glinka_id.TeksturaBurnedName[rand]));
 				// Negative Y scale flips the clay texture vertically and stretches it by the
 				// inverse of the pot height.
-				GlinaMaterial.SetTextureScale("_MainTex", new Vector2(1.0f,-1.0f/(y_scaler)));
+				if(y_scaler > 0)
+					GlinaMaterial.SetTextureScale("_MainTex", new Vector2(1.0f,-1.0f/(y_scaler)));
 				
 				rand = Mathf.Clamp(save.bump_id, 0, glinka_id.TeksturaBump.Length -1);
 				MeshZFreezowany.renderer.material.SetTexture("_BumpMap", (Texture2D)Resources.Load("_brushes/" + glinka_id.TeksturaBump[rand]));
@@ -151,10 +155,6 @@ public class LoaderGalerii : MonoBehaviour
 			
 			// zastap dzbanek obrazkiem
 			MeshZFreezowany.material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture()); 
-			
-			//zrob placeholder glina jezeli load failed
-			if(glinka_id == null)
-				glinka_id = Inventory.instance.DefaultGlina;
 			
 			//ustaw punkty kontrolne
 			for(int i = 0; i != PunktyKontrolne.Length; i++)
@@ -275,7 +275,10 @@ public class LoaderGalerii : MonoBehaviour
 			}
 		}
 		else
+		{
 			wybrany_material = null;
+			Znaczek = null;
+		}
 	}
 	
 	void OnApplicationQuit()

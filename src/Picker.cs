@@ -195,8 +195,9 @@ public class Picker : MonoBehaviour
 		MeshZFreezowany.renderer.materials [1].SetTextureOffset ("_MainTex", new Vector2 (0, 1f - height));
 		
 		// The negative inverse height flips the clay texture and stretches it so it matches the
-		// current vessel height. A height of 0 would divide by zero here.
-		GlinaMaterial.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1f, -(1f / height)));
+		// current vessel height; a flat vessel (height 0) keeps the last scale.
+		if (height > 0)
+			GlinaMaterial.renderer.material.SetTextureScale ("_MainTex", new Vector2 (1f, -(1f / height)));
 	}
 	
 	/// <summary>
@@ -706,11 +707,12 @@ public class Picker : MonoBehaviour
 		
 		save.historia_wzorkow.Add(ps);
 		
-		// The slots are clamped to 0 to 31, so a pattern that runs past the top writes its last
-		// rows into slot 31 or slot 0.
+		// Rows that run past slot 0 or 31 are not drawn, so they are not saved either.
 		for (int i = 0; i != wybrany_material.Height; i++)
 		{
-			int id = Mathf.Clamp (id_paska + i, 0, 31);
+			int id = id_paska + i;
+			if (id < 0 || id > 31)
+				continue;
 			save.save_wzorkow[id].material_id = wybrany_material.id;
 			save.save_wzorkow[id].pasek_y = i;
 		}
@@ -720,11 +722,11 @@ public class Picker : MonoBehaviour
 	public bool isWholeBlack()
 	{
 		// Counts two colour rows for each stripe across the vessel's height. It then checks only
-		// that many rows at the end of the pixel array, testing them for grey at a level no higher
-		// than 0.05.
+		// that many rows (at most the whole texture) at the end of the pixel array, testing them
+		// for grey at a level no higher than 0.05.
 		int pos_y = (int)((PunktyKontrolne [PunktyKontrolne.Length - 1].transform.position.y - PunktyKontrolne [0].transform.position.y) / 6f * 32f * 1.02f * 2);
 		Color[] colorsPo = TeksturaKolorow.GetPixels ();
-		for (int i = colorsPo.Length - pos_y; i < colorsPo.Length; i++)
+		for (int i = Mathf.Max (0, colorsPo.Length - pos_y * TeksturaKolorow.width); i < colorsPo.Length; i++)
 		{
 			if(colorsPo[i].r!=colorsPo[i].g || colorsPo[i].g!=colorsPo[i].b)
 			{

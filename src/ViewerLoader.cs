@@ -54,6 +54,9 @@ public class ViewerLoader : MonoBehaviour
 		WWW w = new WWW (pot_name);
 		
 		yield return w;
+		// A failed download leaves the shown pot as it is.
+		if (w.error != null)
+			yield break;
 		
 		Debug.Log(w.text);
 		data = w.text;
@@ -129,6 +132,11 @@ public class ViewerLoader : MonoBehaviour
 
             Materialy Glinka = Inventory.instance.getInventoryItemByID(save.glinka_id);
 
+            if (Glinka == null)
+            {
+                Glinka = Inventory.instance.DefaultGlina;
+            }
+
             if (Glinka != null)
             {
                 int bump_id = 0;
@@ -146,11 +154,6 @@ public class ViewerLoader : MonoBehaviour
             }
             
             MeshZFreezowany.material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture());
-
-            if (Glinka == null)
-            {
-                Glinka = Inventory.instance.DefaultGlina;
-            }
 
             // Expects save.Skale to have at least as many entries as PunktyKontrolne.
             for (int i = 0; i != PunktyKontrolne.Length; i++)
@@ -261,6 +264,7 @@ public class ViewerLoader : MonoBehaviour
         else
         {
             wybrany_material = null;
+            Znaczek = null;
         }
 	}
     

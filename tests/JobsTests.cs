@@ -755,6 +755,7 @@ public class JobsTests
 		for (int i = 10; i < 14; i++) pot.save_farby[i] = new Color(0, 0, 1, 1);
 		pot.save_wzorkow[20].material_id = pot.save_wzorkow[21].material_id = 21;
 		pot.save_wzorkow[21].pasek_y = 1;
+		pot.save_wzorkow[22].material_id = 999;                             // an item the inventory lacks: skipped
 		string file = Path.Combine(dir, "server", "gallery.example", "public", "pots", "111", "9343.xml");
 		Directory.CreateDirectory(Path.GetDirectoryName(file));
 		using (StreamWriter w = new StreamWriter(file)) new XmlSerializer(typeof(DzbanekSave)).Serialize(w, pot);
@@ -771,6 +772,8 @@ public class JobsTests
 		Assert.Contains("ornament Ornament_Amphora", Pot(s));
 		Assert.Equal("0-9 ffffff, 10-13 0000ff, 14-31 ffffff", Colours(s));
 		Assert.Equal("0-19 -, 20-21 Pattern_Zigzag, 22-31 -", Patterns(s));
+		Assert.Contains("-> 404 Not Found", Do("send ViewerLoader LoadPot 111/none", "wait 10"));
+		Assert.Equal(Pot(s), Pot(Show()));                                  // a failed download keeps the pot
 	}
 
 	[Fact]
