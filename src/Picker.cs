@@ -247,11 +247,11 @@ public class Picker : MonoBehaviour
 	
 	private void Gniecenie()
 	{
-		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input2.mousePosition), Mathf.Infinity, 1 << 8);
-		if (Input2.GetMouseButtonDown(0)) {
+		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input.mousePosition), Mathf.Infinity, 1 << 8);
+		if (Input.GetMouseButtonDown(0)) {
 			zoom = true;
 		}
-		if (Input2.GetMouseButtonUp(0)) {
+		if (Input.GetMouseButtonUp(0)) {
 			zoom = false;
 			prev_pick_distance =-10000;
 		}
@@ -381,7 +381,7 @@ public class Picker : MonoBehaviour
 	
 	private void GrabControlStart()
 	{
-		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input2.mousePosition), Mathf.Infinity, 1 << 8);
+		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input.mousePosition), Mathf.Infinity, 1 << 8);
 		
 		if (hit.Length > 0)
 		{
@@ -483,7 +483,7 @@ public class Picker : MonoBehaviour
 			UpdateHeight();
 			PotterWheel.instance.setPredkoscObrotu(16);
 			
-			if (Input2.GetMouseButton(0))
+			if (Input.GetMouseButton(0))
 			{
 				Gniecenie ();
 			}
@@ -495,7 +495,7 @@ public class Picker : MonoBehaviour
 				}
 			}
 
-			if (Input2.GetMouseButtonUp(0))
+			if (Input.GetMouseButtonUp(0))
 			{
 				height_grabbed = false;
 				tool_state = ToolState.None;
@@ -506,7 +506,7 @@ public class Picker : MonoBehaviour
 		if (tool_mode == ToolMode.Malowanie)
 		{
 			PotterWheel.instance.setPredkoscObrotu(0.2f);
-			if(!Input2.GetMouseButton(0))
+			if(!Input.GetMouseButton(0))
 			{
 				if(Zoomer)
 				{
@@ -569,17 +569,17 @@ public class Picker : MonoBehaviour
 			return;
 		}
 		
-		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input2.mousePosition), Mathf.Infinity, 1 << 8);
+		RaycastHit[] hit = Physics.RaycastAll (Camera.main.ScreenPointToRay (Input.mousePosition), Mathf.Infinity, 1 << 8);
 		if (hit.Length > 0)
 		{
-			if ((Zoomer) && (Input2.GetMouseButton(0)))
+			if ((Zoomer) && (Input.GetMouseButton(0)))
 			{
 				Vector3 pom=hit[0].point;
 				finger_pos=Vector3.Lerp(ZoomerGrab.transform.position,pom,ZoomMoc);
 				Camera.main.transform.position=Vector3.Lerp(Camera.main.transform.position,finger_pos,ZoomSpeed*2);
 			}
 
-			if (Input2.GetMouseButton (0) ||Input2.GetMouseButtonUp (0)) {
+			if (Input.GetMouseButton (0) ||Input.GetMouseButtonUp (0)) {
 				mouse_pos = hit [0].point;
 				mouse_pos.x = 0;
 				
@@ -620,7 +620,7 @@ public class Picker : MonoBehaviour
 						if (malowanie_mode != MalowanieMode.Farby) {
 							PasteMarker (pos_y, wybrany_material.Height);
 						}
-						if (Input2.GetMouseButtonDown (0) && malowanie_mode == MalowanieMode.Farby) {
+						if (Input.GetMouseButtonDown (0) && malowanie_mode == MalowanieMode.Farby) {
 							UpdateHistorieMalowania ();
 						}
 						
@@ -639,7 +639,7 @@ public class Picker : MonoBehaviour
 				}
 			}
 
-			if (Input2.GetMouseButtonUp (0)) {
+			if (Input.GetMouseButtonUp (0)) {
 				ClearMarker ();
 
 				if (pick_distance < quadLen) {
@@ -663,7 +663,7 @@ public class Picker : MonoBehaviour
 			}
 		}
 		
-		if (Input2.GetMouseButtonUp (0)) {
+		if (Input.GetMouseButtonUp (0)) {
 			OrderPreview.instance.UpdatePodobienswo();
 			ClearMarker ();
 		}
