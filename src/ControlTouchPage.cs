@@ -23,7 +23,7 @@ public class ControlTouchPage : MonoBehaviour {
 		
 		orginal_money_text = Money.text;
 		// The checks run every 2 frames after an initial wait of 5.
-		updater = 5; //updater uda nam siÄ™ optymalizowaÄ‡ z wykonywaniem sprawdzan
+		updater = 5; //updater uda nam się optymalizować z wykonywaniem sprawdzan
 		
 
 	}

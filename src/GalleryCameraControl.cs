@@ -12,15 +12,15 @@ public class GalleryCameraControl : MonoBehaviour {
 	float distance_target;
 	
 	float zoom=1;
-	float touch_distance; //dystans pomiêdzy dwoma fingerami
+	float touch_distance; //dystans pomiędzy dwoma fingerami
 	
 	
-	bool mouse_pressed; //czy mouse jest wciœniêty
+	bool mouse_pressed; //czy mouse jest wciśnięty
 	Vector3 prev_mouse_point; //poprzednia pozycja myszy
 	
 	
 	
-	public Vector3 CamRotation; //k¹t obrotu dla kamery
+	public Vector3 CamRotation; //kąt obrotu dla kamery
 	[HideInInspector]
     public Vector3 CamRotationDelta; //delta obrotu dla kamery
 	
@@ -91,7 +91,7 @@ public class GalleryCameraControl : MonoBehaviour {
 		transform.Rotate(CamRotation);
 		
 		
-		//przeliczanie odleg³oœci
+		//przeliczanie odległości
 		distance_target += Input.GetAxis("Mouse ScrollWheel")*DistanceChangeSpeed;
 		// The zoom target stays between -DistanceMax and -DistanceMin, and the camera eases 10%
 		// toward it each frame.
