@@ -34,8 +34,7 @@ public class AutoResolutionGUI : MonoBehaviour {
 		transform.position = result + Root.position;
 		// Width over 1024, e.g. 320 / 1024 = 0.3125, so the .9 set in Awake only lasts for the
 		// first call.
-		StrechX = Screen.width / (float)1024;
-		Vector3 result_scale = new Vector3(orginal_scale.x*StrechX, orginal_scale.y*StrechX, orginal_scale.z*StrechX);
+		StrechX = Screen.width / 1024f;
 		
 	}
 	

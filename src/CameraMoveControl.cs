@@ -24,7 +24,7 @@ public class CameraMoveControl : MonoBehaviour
 
 	public AnimationClip AnimacjaWylotu;
 
-	private CameraMoveControl.CameraState state;
+	private CameraState state;
 
 	private int width;
 
@@ -36,17 +36,17 @@ public class CameraMoveControl : MonoBehaviour
 	private void Awake()
 	{
 
-		base.animation.AddClip(this.AnimacjaWlotu, "wlot");
-		base.animation.AddClip(this.AnimacjaWylotu, "wylot");
+		animation.AddClip(this.AnimacjaWlotu, "wlot");
+		animation.AddClip(this.AnimacjaWylotu, "wylot");
 		// ClampForever keeps the camera on the last frame once a clip ends.
-		base.animation["wlot"].wrapMode = WrapMode.ClampForever;
-		base.animation["wylot"].wrapMode = WrapMode.ClampForever;
+		animation["wlot"].wrapMode = WrapMode.ClampForever;
+		animation["wylot"].wrapMode = WrapMode.ClampForever;
 		// State stays None, so the first Wylot or Wlot call always plays its clip.
-		this.state = CameraMoveControl.CameraState.None;
+		this.state = CameraState.None;
 		// The camera starts almost at the end of "wylot", so the game opens in the side view
 		// without a visible move.
-		base.animation.Play("wylot");
-		base.animation["wylot"].normalizedTime = 0.99f;
+		animation.Play("wylot");
+		animation["wylot"].normalizedTime = 0.99f;
 
 
 	}
@@ -63,7 +63,7 @@ public class CameraMoveControl : MonoBehaviour
 			height = Screen.height;
 			// Height over width, rounded to two decimals, e.g. 1136/640 = 1.775 rounds to 1.78 and
 			// falls in the 9:16 band.
-			float ratio = (float)Math.Round((double)((float)height / (float)width), 2);
+			float ratio = (float)Math.Round(height / (float)width, 2);
 			
 			if (ratio <= 1.34f) { //3:4
 				Camera.main.fov = 23;
@@ -88,10 +88,10 @@ public class CameraMoveControl : MonoBehaviour
 	{ 
 
 
-		if (this.state != CameraMoveControl.CameraState.Side) {
-			base.animation.Play("wylot");
+		if (this.state != CameraState.Side) {
+			animation.Play("wylot");
 
-			this.state = CameraMoveControl.CameraState.Side;
+			this.state = CameraState.Side;
 		}
 
 	}
@@ -99,9 +99,9 @@ public class CameraMoveControl : MonoBehaviour
 	public void Wlot()
 	{
 
-		if (this.state != CameraMoveControl.CameraState.Center) {
-			base.animation.Play("wlot");
-			this.state = CameraMoveControl.CameraState.Center;
+		if (this.state != CameraState.Center) {
+			animation.Play("wlot");
+			this.state = CameraState.Center;
 		}
 
 
@@ -113,11 +113,11 @@ public class CameraMoveControl : MonoBehaviour
 	{
 
 		// Jumps to 99% of the clip so the move finishes almost at once.
-		if (this.state != CameraMoveControl.CameraState.Side) {
-			base.animation["wylot"].normalizedTime = 0.99f;
-			base.animation.Play("wylot");
+		if (this.state != CameraState.Side) {
+			animation["wylot"].normalizedTime = 0.99f;
+			animation.Play("wylot");
 			
-			this.state = CameraMoveControl.CameraState.Side;
+			this.state = CameraState.Side;
 		}
 
 	}
@@ -125,11 +125,11 @@ public class CameraMoveControl : MonoBehaviour
 	public void WlotInstant()
 	{
 
-		if (this.state != CameraMoveControl.CameraState.Center) {
-			base.animation["wlot"].normalizedTime = 0.99f;
-			base.animation.Play("wlot");
+		if (this.state != CameraState.Center) {
+			animation["wlot"].normalizedTime = 0.99f;
+			animation.Play("wlot");
 			
-			this.state = CameraMoveControl.CameraState.Center;
+			this.state = CameraState.Center;
 		}
 
 	}

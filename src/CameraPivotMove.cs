@@ -80,10 +80,10 @@ public class CameraPivotMove : MonoBehaviour
 		// Clamped acceleration is scaled to degrees, e.g. y = 0.4 gives 8 degrees.
 		this.tilt = new Vector3(Mathf.Clamp(this.accel_lerp.x, clMinX, clMaxX) * this.MultX, Mathf.Clamp(this.accel_lerp.y, -this.ClampY, this.ClampY) * this.MultY, 0f);
 		// Rotation is reset first so the tilt is absolute and does not add up between frames.
-		base.transform.rotation = Quaternion.identity;
+		transform.rotation = Quaternion.identity;
 
 
-		base.transform.Rotate(this.tilt.x, this.tilt.y, this.tilt.z);
+		transform.Rotate(this.tilt.x, this.tilt.y, this.tilt.z);
 
 
 

@@ -39,8 +39,7 @@ public class ComunityPage : MonoBehaviour {
         }
         else if (community_send_mode)
         {
-            int status = 0;
-            status = Facebook.instance.GetStatus();
+            int status = Facebook.instance.GetStatus();
             if (status == 1) //entire request is done
             {
                 GameMenu.instance.ComunitySendPage.SendMessage("OpenNormal", PlayerPrefs.GetString("UploadWallPhotoName"), SendMessageOptions.DontRequireReceiver);
@@ -54,8 +53,7 @@ public class ComunityPage : MonoBehaviour {
 
         else
         {
-            int status = 0;
-            status = Facebook.instance.GetStatus();
+            int status = Facebook.instance.GetStatus();
             if (status == 1) //post picture after login
             {
                 Facebook.instance.SetStatus(0);
@@ -128,7 +126,6 @@ public class ComunityPage : MonoBehaviour {
             yield break;
         }
         Facebook.instance.PostWall();
-        bytess = null;
     }
 
     IEnumerator UploadComunityPhoto(Texture2D photo)
@@ -137,8 +134,7 @@ public class ComunityPage : MonoBehaviour {
         string FBNAME = PlayerPrefs.GetString("FBNAME", string.Empty);
         byte[] bytess = PNG.IDEncodeToPNG(photo);
         //we grab string
-        string save = "";
-        save = PlayerPrefs.GetString("Dzban" + Picker.instance.getSave().save_id);
+        string save = PlayerPrefs.GetString("Dzban" + Picker.instance.getSave().save_id);
         byte[] save_bytes = System.Text.Encoding.ASCII.GetBytes(save);
         string name = Picker.instance.getSave().guid_name + ".png";
         string data_name = Picker.instance.getSave().guid_name + ".xml";

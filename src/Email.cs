@@ -64,7 +64,7 @@ public class Email : MonoBehaviour
 		// A locked mail is unlocked by a PlayerPrefs int of 1 stored under this object's name.
 		if (!this.Unlocked) {
 			
-							if(PlayerPrefs.GetInt(((UnityEngine.Object)base.transform).name, 0) == 1) {
+							if(PlayerPrefs.GetInt(transform.name, 0) == 1) {
 									this.Unlocked = true;
 							}else
 									this.Unlocked = false;
@@ -109,11 +109,10 @@ public class Email : MonoBehaviour
 	
 	public string GetText(string file_name)
 	{
-		string name = ((UnityEngine.Object)base.gameObject).name;
+		string name = gameObject.name;
 		// The path always uses the English folder and this GameObject's name, whatever the chosen
 		// language.
 		string res_path = "_emails/English/" + name + "/" + file_name;
-		UnityEngine.Object asset = Resources.Load(res_path);
 		return ((TextAsset)Resources.Load(res_path)).text;
 	}
 	

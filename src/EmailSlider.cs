@@ -72,7 +72,7 @@ public class EmailSlider : MonoBehaviour {
 	
 	public void SetMaxLen(float max_len)
 	{
-		maksymalna_dlugosc_maila = max_len * 1.0f;
+		maksymalna_dlugosc_maila = max_len;
 	}
 	
 	public void Rewind()

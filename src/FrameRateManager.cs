@@ -33,10 +33,10 @@ public class FrameRateManager : MonoBehaviour
 		// Updates every 0.5 s of real time. For example, 30 frames over 0.5 s shows 60 fps.
 		if( timeNow > lastInterval + updateInterval )
 		{
-			fps = (float)frames/(timeNow-lastInterval);
+			fps = frames/(timeNow-lastInterval);
 			
 			if( labelText )
-				labelText.text = string.Format( "{0:00} fps", fps) as string;
+				labelText.text = string.Format( "{0:00} fps", fps);
 			
 			frames = 0;
 			lastInterval = timeNow;

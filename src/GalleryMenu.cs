@@ -28,11 +28,11 @@ public class GalleryMenu : MonoBehaviour
 
     private void Awake()
     {
-        if (GalleryMenu.instance != null)
+        if (instance != null)
         {
             Debug.Log("Error:  Already an instance of a manager.  Should only be one", this);
         }
-        GalleryMenu.instance = this;
+        instance = this;
         this.menu_is_being_switched = false;
     }
 
@@ -52,7 +52,7 @@ public class GalleryMenu : MonoBehaviour
         PlayerPrefs.SetInt("Gallery Mode", 0);
         this.next_menu_state = this.ControlPage.IdentyfikatorMenu;
         this.TargetMenu = this.ControlPage;
-        base.animation.Play("Gallery Fade Out");
+        animation.Play("Gallery Fade Out");
 
 
         this.MoveGUICamera(this.TargetMenu);
@@ -67,9 +67,7 @@ public class GalleryMenu : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.Escape) && this.ExitButton.active) {
             this.HandleButton(Buttons.ExitGallery);
         }
-        bool mouseDown = false;
-     
-        mouseDown = Input.GetMouseButtonUp(0);
+        bool mouseDown = Input.GetMouseButtonUp(0);
            
         // Clicks are ignored while pages are switching, until onWlotEnd.
         if (mouseDown && !this.menu_is_being_switched)
@@ -118,7 +116,7 @@ public class GalleryMenu : MonoBehaviour
         {
             this.FlashFade.FadeIn();
             // The wait of 1.5 s lets the 0.2-per-frame fade-in finish before the level loads.
-            base.Invoke("GotoCollection", 1.5f);
+            Invoke("GotoCollection", 1.5f);
            
         }
         if (button_id == Buttons.TakePhoto)
@@ -146,7 +144,7 @@ public class GalleryMenu : MonoBehaviour
         if (button_id == Buttons.AcceptPhoto)
         {
             this.FlashFade.FadeIn();
-            base.Invoke("GotoCollection", 1f);
+            Invoke("GotoCollection", 1f);
         }
         if (button_id == Buttons.DiscardPhoto)
         {
@@ -173,8 +171,8 @@ public class GalleryMenu : MonoBehaviour
         this.menu_is_being_switched = true;
         this.next_menu_state = next_menu.IdentyfikatorMenu;
         this.TargetMenu = next_menu;
-        base.animation.Stop();
-        base.animation.Play("Gallery Fade In");
+        animation.Stop();
+        animation.Play("Gallery Fade In");
         this.AktywneMenu.BroadcastMessage("onWylot", SendMessageOptions.DontRequireReceiver);
     }
     
@@ -184,8 +182,8 @@ public class GalleryMenu : MonoBehaviour
     /// </summary>
     public void onWylotEnd()
     {
-        base.animation.Stop();
-        base.animation.Play("Gallery Fade Out");
+        animation.Stop();
+        animation.Play("Gallery Fade Out");
         this.MoveGUICamera(this.TargetMenu);
         this.AktywneMenu.BroadcastMessage("onWylotEnd", SendMessageOptions.DontRequireReceiver);
         this.TargetMenu.BroadcastMessage("onWlotStart", SendMessageOptions.DontRequireReceiver);
@@ -259,10 +257,9 @@ public class GalleryMenu : MonoBehaviour
         RenderTexture.ReleaseTemporary(tmpRT);
 
         byte[] bytes = PNG.IDEncodeToPNG(image);
-        Stream F_thumb = (Stream)new FileStream(SaveGame.GetMasterPath() + newImageName, FileMode.Create, FileAccess.Write);
+        Stream F_thumb = new FileStream(SaveGame.GetMasterPath() + newImageName, FileMode.Create, FileAccess.Write);
         F_thumb.Write(bytes, 0, bytes.Length);
         F_thumb.Close();
-        bytes = (byte[])null;
 
 
         

@@ -12,7 +12,7 @@ public class GalleryScreenFader : MonoBehaviour
 	
 	
 	
-	private GalleryScreenFader.eFadeState state;
+	private eFadeState state;
 	
 	private float fade;
 	
@@ -25,33 +25,33 @@ public class GalleryScreenFader : MonoBehaviour
 	
 	private void Start()
 	{
-		this.state = GalleryScreenFader.eFadeState.none;
-		base.renderer.enabled = false;
+		this.state = eFadeState.none;
+		renderer.enabled = false;
 	}
 	
 	
 	private void Update()
 	{
-		if (this.state != GalleryScreenFader.eFadeState.none)
+		if (this.state != eFadeState.none)
 		{
 			Color erm = Color.Lerp(this.c_start, this.c_end, this.fade);
-			base.renderer.material.SetColor("_Color", erm);
+			renderer.material.SetColor("_Color", erm);
 			// The step is per frame, so fade length depends on frame rate: 0.03 takes about 34
 			// frames, 0.2 about 6.
 			this.fade += this.fade_dir;
 			if (this.fade > 1f)
 			{
 				// Only FadeOut hides the quad, so FadeIn and Flash leave the screen covered.
-				if (this.state == GalleryScreenFader.eFadeState.FadeOut)
+				if (this.state == eFadeState.FadeOut)
 				{
-					base.renderer.enabled = false;
+					renderer.enabled = false;
 				}
 				// When the flash ends, the collection loads 0.5 s later.
-				if (this.state == GalleryScreenFader.eFadeState.Flash)
+				if (this.state == eFadeState.Flash)
 				{
-					base.Invoke("DelayedGotoCollection", 0.5f);
+					Invoke("DelayedGotoCollection", 0.5f);
 				}
-				this.state = GalleryScreenFader.eFadeState.none;
+				this.state = eFadeState.none;
 			}
 		}
 	}
@@ -69,9 +69,9 @@ public class GalleryScreenFader : MonoBehaviour
 		this.c_end.a = 0f;
 		this.fade = 0f;
 		this.fade_dir = 0.03f;
-		this.state = GalleryScreenFader.eFadeState.FadeOut;
-		base.renderer.material.SetColor("_Color", this.c_start);
-		base.renderer.enabled = true;
+		this.state = eFadeState.FadeOut;
+		renderer.material.SetColor("_Color", this.c_start);
+		renderer.enabled = true;
 	}
 	public void FadeIn()
 	{
@@ -81,9 +81,9 @@ public class GalleryScreenFader : MonoBehaviour
 		this.c_end.a = 1f;
 		this.fade = 0f;
 		this.fade_dir = 0.2f;
-		this.state = GalleryScreenFader.eFadeState.FadeIn;
-		base.renderer.material.SetColor("_Color", this.c_start);
-		base.renderer.enabled = true;
+		this.state = eFadeState.FadeIn;
+		renderer.material.SetColor("_Color", this.c_start);
+		renderer.enabled = true;
 	}
 	
 	/// <summary>
@@ -97,8 +97,8 @@ public class GalleryScreenFader : MonoBehaviour
 		this.c_end.a = 1f;
 		this.fade = 0f;
 		this.fade_dir = 0.05f;
-		this.state = GalleryScreenFader.eFadeState.Flash;
-		base.renderer.material.SetColor("_Color", c_start);
-		base.renderer.enabled = true;
+		this.state = eFadeState.Flash;
+		renderer.material.SetColor("_Color", c_start);
+		renderer.enabled = true;
 	}
 }

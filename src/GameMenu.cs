@@ -492,7 +492,7 @@ public class GameMenu : MonoBehaviour
             bytess = new byte[numBytes];
 
             //Read block of bytes from stream into the byte array
-            long br = fs.Read(bytess, 0, (int)fs.Length);
+            fs.Read(bytess, 0, (int)fs.Length);
 
             //Close the File Stream
             fs.Close();

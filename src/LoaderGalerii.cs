@@ -269,8 +269,6 @@ public class LoaderGalerii : MonoBehaviour
 			}
 			else
 			{
-				Materialy_Ornament glina = (Materialy_Ornament)nowy_znaczek.gameObject.GetComponent(typeof(Materialy_Ornament));
-				
 				save.ornament_id = nowy_znaczek.id;
 			}
 		}

@@ -319,7 +319,7 @@ public class OrderPreview : MonoBehaviour
 
             // The colour table is sampled every second texture row; slot i is compared with the
             // order's i-th saved colour.
-            A_dist += Vector4.Distance((Vector4)colortable[i], (Vector4)ordered.save_farby[i]);
+            A_dist += Vector4.Distance(colortable[i], ordered.save_farby[i]);
         }
 
 

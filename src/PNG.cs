@@ -24,11 +24,11 @@ public class PNG : MonoBehaviour {
 			{
           		if ((c & 1) == 1)
 				{
-            		c = (uint) (0xedb88320 ^ (c >> 1));
+            		c = 0xedb88320 ^ (c >> 1);
 				}
           		else
 				{
-            		c = (uint) (c >> 1);
+            		c = c >> 1;
 				}
 			}
         	crc_table[n] = c;
@@ -42,9 +42,9 @@ public class PNG : MonoBehaviour {
     	for (int n = len; n > 0; n--) 
 		{
         	// Reads from offset onward; len - n runs 0 to len - 1.
-        	byte pom = (byte)(buffor[len - n + offset]);
+        	byte pom = buffor[len - n + offset];
 			
-        	c = (uint) (crc_table[(c ^ pom) & 0xff] ^ (c >> 8));
+        	c = crc_table[(c ^ pom) & 0xff] ^ (c >> 8);
 		}
     	return c;
 	}
@@ -66,11 +66,10 @@ public class PNG : MonoBehaviour {
 				blokSize += PNG_FILE[bytenr + i] << (8*(3-i) & 31);
 			}
 			
-			crcnumber = 0;
 			// CRC starts at all ones, covers type then data, and is inverted at the end, per the
 			// PNG rules.
-			crcnumber = PNG.update_crc(0xFFFFFFFF, PNG_FILE, bytenr + 4, 4);
-			crcnumber = PNG.update_crc(crcnumber, PNG_FILE, bytenr + 8, blokSize);
+			crcnumber = update_crc(0xFFFFFFFF, PNG_FILE, bytenr + 4, 4);
+			crcnumber = update_crc(crcnumber, PNG_FILE, bytenr + 8, blokSize);
 			crcnumber = crcnumber ^ 0xFFFFFFFF;
 			
 			// Written big-endian into the four bytes straight after the data.
@@ -87,7 +86,7 @@ public class PNG : MonoBehaviour {
 	public static byte[] IDEncodeToPNG (Texture2D texture)
 	{
 		byte[] pom = texture.EncodeToPNG ();
-		PNG.correctCRCsInPNG (pom);
+		correctCRCsInPNG (pom);
 		return pom;
 	}
 }

@@ -346,7 +346,7 @@ public class Picker : MonoBehaviour
 					// Moving outward widens the point and moving inward narrows it, by about 0.02
 					// ± 0.011 for each frame of motion. When the pointer holds still, x and z are
 					// pulled 90% towards their average, so the cross-section becomes round again.
-					float diff = (pick_distance - prev_pick_distance) * 1f;
+					float diff = pick_distance - prev_pick_distance;
 					
 					if (Mathf.Abs(diff) > 0.01f)
 					{
@@ -1096,12 +1096,12 @@ public class Picker : MonoBehaviour
 		if (new_mesh)
 		{
 			MeshFilterDzbanka.sharedMesh = new_mesh.Mesh;
-			SkinnedMesh.instance.Szew = new_mesh.GetSzew();;
+			SkinnedMesh.instance.Szew = new_mesh.GetSzew();
 		} 
 		else
 		{
 			MeshFilterDzbanka.sharedMesh = MeshDefaultowy.Mesh;
-			SkinnedMesh.instance.Szew = MeshDefaultowy.GetSzew();;
+			SkinnedMesh.instance.Szew = MeshDefaultowy.GetSzew();
 		}
 		SkinnedMesh.instance.Init();
 	}
@@ -1139,7 +1139,7 @@ public class Picker : MonoBehaviour
 		}
 		else
 		{
-			new_ornament= ((GameObject)nowy_znaczek.gameObject).GetComponent(typeof(Materialy_Ornament)) as Materialy_Ornament; 
+			new_ornament= nowy_znaczek.gameObject.GetComponent(typeof(Materialy_Ornament)) as Materialy_Ornament; 
 			save.ornament_id=nowy_znaczek.id;
 			PotterWheel.instance.PodmienDzbanekOrnament();
 		}
@@ -1258,7 +1258,7 @@ public class Picker : MonoBehaviour
 			}
 			else
 			{
-				Materialy_Ornament mm= ((GameObject)ornament.gameObject).GetComponent(typeof(Materialy_Ornament)) as Materialy_Ornament;
+				Materialy_Ornament mm= ornament.gameObject.GetComponent(typeof(Materialy_Ornament)) as Materialy_Ornament;
 				new_ornament = mm;
 				SetMesh(mm);
 			}

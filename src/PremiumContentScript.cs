@@ -102,7 +102,7 @@ public class PremiumContentScript : MonoBehaviour
             vertical = false;
         }
         if (mBanersNo > 3) {
-            mSpan = (((float)(mBanersNo) - 1)) * (float)size / 2.0f * 1.1f;
+            mSpan = ((float)mBanersNo - 1) * size / 2.0f * 1.1f;
             mBoundUP = 2.0f * (mSpan - mMid);
             mBoundDOWN = -1f;
         }

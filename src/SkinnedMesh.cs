@@ -407,6 +407,6 @@ public class SkinnedMesh : MonoBehaviour
 			normals_target[i] = normals[i];
 		}
 
-		output_mesh.mesh.normals = normals;;
+		output_mesh.mesh.normals = normals;
 	}
 }

@@ -15,7 +15,7 @@ public class Slider : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		iPT = (IPadTransform)((transform as Transform).GetComponent(typeof(IPadTransform)));
+		iPT = (IPadTransform)GetComponent(typeof(IPadTransform));
 		HidePos = iPT.getLocalPos();
 		ShowPos = HidePos - SpanVec;
 		CurrPos = HidePos;

@@ -93,9 +93,9 @@ public class TextSettings : MonoBehaviour
 					textMesh.alignment = mAlignment;
 					mEmailScale = 0.026f;
 					if (UseScrollShader)
-						(transform as Transform).renderer.material = textManager.JP_MAIL_SCR_MAT;
+						renderer.material = textManager.JP_MAIL_SCR_MAT;
 					else
-						(transform as Transform).renderer.material = textManager.JP_MAT;
+						renderer.material = textManager.JP_MAT;
 					break;
 				}
 				case LanguageID.SimplifiedChinese:
@@ -104,9 +104,9 @@ public class TextSettings : MonoBehaviour
 					textMesh.alignment = mAlignment;
 					mEmailScale = 0.026f;
 					if (UseScrollShader)
-						(transform as Transform).renderer.material = textManager.CS_MAIL_SCR_MAT;
+						renderer.material = textManager.CS_MAIL_SCR_MAT;
 					else
-						(transform as Transform).renderer.material = textManager.CS_MAT;
+						renderer.material = textManager.CS_MAT;
 					break;
 				}
 				case LanguageID.Arabic:
@@ -116,9 +116,9 @@ public class TextSettings : MonoBehaviour
 					textMesh.alignment = TextAlignment.Right;
 					mEmailScale = 0.032f;
 					if (UseScrollShader)
-						(transform as Transform).renderer.material = textManager.AR_SCR_MAT;
+						renderer.material = textManager.AR_SCR_MAT;
 					else
-						(transform as Transform).renderer.material = textManager.AR_MAT;
+						renderer.material = textManager.AR_MAT;
 					break;
 				}
 				default:
@@ -127,9 +127,9 @@ public class TextSettings : MonoBehaviour
 					textMesh.alignment = mAlignment;
 					mEmailScale = 0.026f;
 					if (UseScrollShader)
-						(transform as Transform).renderer.material = textManager.UN_SCR_MAT;
+						renderer.material = textManager.UN_SCR_MAT;
 					else
-						(transform as Transform).renderer.material = textManager.UN_MAT;
+						renderer.material = textManager.UN_MAT;
 					break;
 				}
 			}

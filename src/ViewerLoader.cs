@@ -257,7 +257,6 @@ public class ViewerLoader : MonoBehaviour
             }
             else
             {
-                Materialy_Ornament mo = (Materialy_Ornament)nowy_znaczek.gameObject.GetComponent(typeof(Materialy_Ornament));
                 save.ornament_id = nowy_znaczek.id;
             }
         }
