@@ -148,10 +148,10 @@ public class Email : MonoBehaviour
 		// doubled.
 		TextToParse = string.Format(TextToParse,KasaZaZamowienie);
 
-		string[] szpital_w_linie = TextToParse.Split(new char[] { '\n' });
+		string[] linie = TextToParse.Split(new char[] { '\n' });
 
 		
-		foreach (string linia in szpital_w_linie) {
+		foreach (string linia in linie) {
 
 			bool special = false;
 

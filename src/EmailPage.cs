@@ -52,9 +52,9 @@ public class EmailPage : MonoBehaviour {
 		
 		String tresc = part.getTresc();
 		System.Text.RegularExpressions.Regex myRegex = new System.Text.RegularExpressions.Regex(@"\n", System.Text.RegularExpressions.RegexOptions.Multiline);		
-		System.Text.RegularExpressions.MatchCollection ss = myRegex.Matches(tresc);
+		System.Text.RegularExpressions.MatchCollection nowe_linie = myRegex.Matches(tresc);
 
-		part.MaxDlugoscNew = (Mathf.Clamp(ss.Count - 7, 0.0f,1000.0f) + 0.09f) *0.14f;
+		part.MaxDlugoscNew = (Mathf.Clamp(nowe_linie.Count - 7, 0.0f,1000.0f) + 0.09f) *0.14f;
 		
 		BodySlider.SetMaxLen(part.MaxDlugoscNew);
 		ReplySlider.SetMaxLen(0.25500003f);
@@ -67,8 +67,8 @@ public class EmailPage : MonoBehaviour {
 		Topic.font = TextManager.instance.getMailFont();
 		Topic.renderer.material = TextManager.instance.getMailMaterial();
 		
-		String aa = part.getTresc();
-		Body.text = aa;
+		String tekst = part.getTresc();
+		Body.text = tekst;
 		Body.font = TextManager.instance.getMailFont();
 		Body.renderer.material = TextManager.instance.getScrollMaterial();
 
@@ -77,8 +77,8 @@ public class EmailPage : MonoBehaviour {
             if (part.isReply)
             {
                 Reply.gameObject.SetActiveRecursively(true);
-                aa = part.getOdpowiedz();
-                Reply.text = aa;
+                tekst = part.getOdpowiedz();
+                Reply.text = tekst;
             }
             else
             {
@@ -90,8 +90,8 @@ public class EmailPage : MonoBehaviour {
             if (part.isReply)
             {
                 Reply.gameObject.SetActiveRecursively(true);
-                aa = part.getOdpowiedzNegatywna();
-                Reply.text = aa;
+                tekst = part.getOdpowiedzNegatywna();
+                Reply.text = tekst;
             }
             else
             {

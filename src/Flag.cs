@@ -103,14 +103,14 @@ public class Flag : MonoBehaviour {
 
 		// Each flag keeps its language in PlayerPrefs under its own button name; -1 means none
 		// saved, so the Inspector value is stored as the default.
-		int layout = PlayerPrefs.GetInt(mButtonName, -1);
-		if(layout == -1)
+		int savedLanguage = PlayerPrefs.GetInt(mButtonName, -1);
+		if(savedLanguage == -1)
 		{
 			PlayerPrefs.SetInt(mButtonName, (int)mLanguage);
 		}
 		else
 		{
-			mLanguage = (LanguageID)layout; 
+			mLanguage = (LanguageID)savedLanguage; 
 		}
 		changeLangUV();
 	}

@@ -98,10 +98,10 @@ public class GalleryCameraControl : MonoBehaviour {
 		distance_target = Mathf.Clamp(distance_target,-DistanceMax,-DistanceMin);
 		distance = Mathf.Lerp(distance,distance_target,0.1f);
 		
-		Vector3 erm = TheCamera.transform.localPosition;
-		erm.z = distance;
+		Vector3 position = TheCamera.transform.localPosition;
+		position.z = distance;
 		
-		TheCamera.transform.localPosition = erm;
+		TheCamera.transform.localPosition = position;
 		
 	}
 

@@ -210,10 +210,10 @@ public class GalleryMenu : MonoBehaviour
     
     private void MoveGUICamera(MenuPage target)
     {
-        Vector3 erm = this.GUICameraHandler.transform.position;
-        erm.x = target.transform.position.x;
-        erm.y = target.transform.position.y;
-        this.GUICameraHandler.transform.position = erm;
+        Vector3 position_buffer = this.GUICameraHandler.transform.position;
+        position_buffer.x = target.transform.position.x;
+        position_buffer.y = target.transform.position.y;
+        this.GUICameraHandler.transform.position = position_buffer;
     }
     
     public void setFade(float fade)

@@ -34,8 +34,8 @@ public class GalleryScreenFader : MonoBehaviour
 	{
 		if (this.state != eFadeState.none)
 		{
-			Color erm = Color.Lerp(this.c_start, this.c_end, this.fade);
-			renderer.material.SetColor("_Color", erm);
+			Color color = Color.Lerp(this.c_start, this.c_end, this.fade);
+			renderer.material.SetColor("_Color", color);
 			// The step is per frame, so fade length depends on frame rate: 0.03 takes about 34
 			// frames, 0.2 about 6.
 			this.fade += this.fade_dir;

@@ -126,31 +126,30 @@ public class LoaderGalerii : MonoBehaviour
 			//zakladamy ze nie bedzie wokol dzbanka bardziej kososciestej (szorstkiej) glinki jak w muzeum (nigdy wiecej) 
 			float y_scaler = height_control;
 			
-			Materialy glinka_id = Inventory.instance.getInventoryItemByID(save.glinka_id);
+			Materialy glinka = Inventory.instance.getInventoryItemByID(save.glinka_id);
 			
 			//zrob placeholder glina jezeli load failed
-			if(glinka_id == null)
-				glinka_id = Inventory.instance.DefaultGlina;
+			if(glinka == null)
+				glinka = Inventory.instance.DefaultGlina;
 			
-			if(glinka_id != null)
+			if(glinka != null)
 			{
-				int rand = 0;
 				// bump_id is clamped separately for each array because burned and bump texture
 				// lists may differ in length.
-				rand = Mathf.Clamp(save.bump_id, 0, glinka_id.TeksturaBurnedName.Length -1);
+				int bump_id = Mathf.Clamp(save.bump_id, 0, glinka.TeksturaBurnedName.Length -1);
 				
-				GlinaMaterial.SetTexture("_MainTex", (Texture2D)Resources.Load("_brushes/" + glinka_id.TeksturaBurnedName[rand]));
+				GlinaMaterial.SetTexture("_MainTex", (Texture2D)Resources.Load("_brushes/" + glinka.TeksturaBurnedName[bump_id]));
 				// Negative Y scale flips the clay texture vertically and stretches it by the
 				// inverse of the pot height.
 				if(y_scaler > 0)
 					GlinaMaterial.SetTextureScale("_MainTex", new Vector2(1.0f,-1.0f/(y_scaler)));
 				
-				rand = Mathf.Clamp(save.bump_id, 0, glinka_id.TeksturaBump.Length -1);
-				MeshZFreezowany.renderer.material.SetTexture("_BumpMap", (Texture2D)Resources.Load("_brushes/" + glinka_id.TeksturaBump[rand]));
+				bump_id = Mathf.Clamp(save.bump_id, 0, glinka.TeksturaBump.Length -1);
+				MeshZFreezowany.renderer.material.SetTexture("_BumpMap", (Texture2D)Resources.Load("_brushes/" + glinka.TeksturaBump[bump_id]));
 				MeshZFreezowany.renderer.material.SetTextureScale("_MainTex", new Vector2(1.0f,y_scaler));
 				MeshZFreezowany.renderer.material.SetTextureOffset("_MainTex", new Vector2(0.0f,1.0f-y_scaler));
 				
-				MeshZFreezowany.renderer.material.SetColor("_SpecColor", glinka_id.Specular);
+				MeshZFreezowany.renderer.material.SetColor("_SpecColor", glinka.Specular);
 			}
 			
 			// zastap dzbanek obrazkiem

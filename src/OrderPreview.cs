@@ -182,23 +182,23 @@ public class OrderPreview : MonoBehaviour
     /// Counts lit shape and paint stars together; 10 means all five of each, which earns the
     /// achievement in SendOrder.
     /// </summary>
-    public int getStartsNo()
+    public int getStarsNo()
     {
-        int costam = 0;
+        int ile_gwiazdek = 0;
 
         for (int i=0; i<GwiazdkiKsztaltu.Length; i++)
         {
             if (GwiazdkiKsztaltu[i].active)
-                costam += 1;
+                ile_gwiazdek += 1;
         }
 
         for (int i=0; i<GwiazdkiZnaczkow.Length; i++)
         {
             if (GwiazdkiZnaczkow[i].active)
-                costam += 1;
+                ile_gwiazdek += 1;
         }
 
-        return costam;
+        return ile_gwiazdek;
     }
 
     /// <summary>
@@ -261,23 +261,23 @@ public class OrderPreview : MonoBehaviour
         if(ordered == null)
             return;
 
-        float hge = 0;
+        float roznica_ksztaltu = 0;
         float roznica_height = 1.0f;
 
         // Half the height difference is added to the mean scale error as a penalty.
         roznica_height = Mathf.Abs(ordered.height - Picker.instance.height_control) * 0.5f;
         for(int i=0; i!=ordered.Skale.Length; i++)
         {
-            hge += Mathf.Abs ( ordered.Skale[i].x - Picker.instance.PunktyKontrolne[i].localScale.x);
+            roznica_ksztaltu += Mathf.Abs ( ordered.Skale[i].x - Picker.instance.PunktyKontrolne[i].localScale.x);
         }
         // Divides by 8 whatever the array length, so it assumes eight control points.
-        hge /= 8;
+        roznica_ksztaltu /= 8;
         // Clamped so the percentage below stays between 0 and 100; e.g. an error of 0.15 gives 85.
-        hge = Mathf.Clamp01(hge + roznica_height);
+        roznica_ksztaltu = Mathf.Clamp01(roznica_ksztaltu + roznica_height);
         debug1 = roznica_height;
-        debug2 = hge;
+        debug2 = roznica_ksztaltu;
 
-        int procent = (int) (100.0f - hge * 100);
+        int procent = (int) (100.0f - roznica_ksztaltu * 100);
 
         DzbanekSave realny = Picker.instance.getSave();
         // Any pot whose ornament_id is not 1000 scores zero for shape.
@@ -294,7 +294,7 @@ public class OrderPreview : MonoBehaviour
         if(ordered == null)
             return;
 
-        float tensor = 0.0f;
+        float podobienstwo = 0.0f;
         float A_dist = 0;
 
         DzbanekSave realny = Picker.instance.getSave();
@@ -314,7 +314,7 @@ public class OrderPreview : MonoBehaviour
 
             // Each of the 32 slots adds 1/32, so identical patterns give 1.
             if(id_real == id_ord)
-                tensor += 1.0f / 32.0f;
+                podobienstwo += 1.0f / 32.0f;
 
 
             // The colour table is sampled every second texture row; slot i is compared with the
@@ -327,14 +327,14 @@ public class OrderPreview : MonoBehaviour
 
         // Scores below 1 - height drop to zero and the rest is stretched by 1/height; with height
         // 0.5, a raw 0.75 becomes 0.5. A height of zero would divide by zero.
-        tensor = Mathf.Clamp01(tensor - (1.0f-ordered.height))/ordered.height;
+        podobienstwo = Mathf.Clamp01(podobienstwo - (1.0f-ordered.height))/ordered.height;
         A_dist = Mathf.Clamp01(A_dist - (1.0f-ordered.height))/ordered.height;
         // Pattern weighs 69% and colour 31% of the paint score.
-        tensor = (tensor * 0.69f) + ( A_dist * 0.31f );
+        podobienstwo = (podobienstwo * 0.69f) + ( A_dist * 0.31f );
 
-        UpdatePaintGwiazdki(Mathf.CeilToInt(tensor*100));
+        UpdatePaintGwiazdki(Mathf.CeilToInt(podobienstwo*100));
 
-        full_podobienstwo += (tensor) * 100;
+        full_podobienstwo += (podobienstwo) * 100;
 
         // Set after scoring, which stops the state-2 refresh in Update.
         realny.history_updated = true;
@@ -444,7 +444,7 @@ public class OrderPreview : MonoBehaviour
 
         sending = true;
         // Fires at send time with the stars of this last evaluation; demo builds never submit.
-        if (getStartsNo() == 10 && !SaveGame.instance.Demo)
+        if (getStarsNo() == 10 && !SaveGame.instance.Demo)
             GameCenterObject.instance.SubmitAchievement("LCP_H01");
     }
 

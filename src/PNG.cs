@@ -42,9 +42,9 @@ public class PNG : MonoBehaviour {
     	for (int n = len; n > 0; n--) 
 		{
         	// Reads from offset onward; len - n runs 0 to len - 1.
-        	byte pom = buffor[len - n + offset];
+        	byte bajt = buffor[len - n + offset];
 			
-        	c = crc_table[(c ^ pom) & 0xff] ^ (c >> 8);
+        	c = crc_table[(c ^ bajt) & 0xff] ^ (c >> 8);
 		}
     	return c;
 	}
@@ -85,8 +85,8 @@ public class PNG : MonoBehaviour {
 	
 	public static byte[] IDEncodeToPNG (Texture2D texture)
 	{
-		byte[] pom = texture.EncodeToPNG ();
-		correctCRCsInPNG (pom);
-		return pom;
+		byte[] png = texture.EncodeToPNG ();
+		correctCRCsInPNG (png);
+		return png;
 	}
 }

@@ -536,7 +536,7 @@ public class Picker : MonoBehaviour
 	{
 		if (save.historia_wzorkow.Count > 0)
 		{
-			Materialy tmptexloaded_id = wybrany_material;
+			Materialy zapamietany_material = wybrany_material;
 			PasekWzorkow[] ps = save.historia_wzorkow[save.historia_wzorkow.Count - 1];
 			
 			for (int i = 0; i != 32; i++)
@@ -550,7 +550,7 @@ public class Picker : MonoBehaviour
 			save.historia_wzorkow.RemoveAt(save.historia_wzorkow.Count - 1);
 			
 			ClearMemory();
-			SetZnaczek(tmptexloaded_id, false);
+			SetZnaczek(zapamietany_material, false);
 			BakeCamera.instance.Bake();
 		}
 	}
@@ -574,8 +574,8 @@ public class Picker : MonoBehaviour
 		{
 			if ((Zoomer) && (Input.GetMouseButton(0)))
 			{
-				Vector3 pom=hit[0].point;
-				finger_pos=Vector3.Lerp(ZoomerGrab.transform.position,pom,ZoomMoc);
+				Vector3 punkt=hit[0].point;
+				finger_pos=Vector3.Lerp(ZoomerGrab.transform.position,punkt,ZoomMoc);
 				Camera.main.transform.position=Vector3.Lerp(Camera.main.transform.position,finger_pos,ZoomSpeed*2);
 			}
 

@@ -128,7 +128,7 @@ public class ViewerLoader : MonoBehaviour
                 PunktyKontrolne[i].localPosition = PunktyKontrolne[i - 1].localPosition + prev_pos;
             }
 
-            float spead = height_control;
+            float y_scaler = height_control;
 
             Materialy Glinka = Inventory.instance.getInventoryItemByID(save.glinka_id);
 
@@ -147,10 +147,10 @@ public class ViewerLoader : MonoBehaviour
                 bump_id = Mathf.Clamp(save.bump_id, 0, Glinka.TeksturaBump.Length - 1);
                 
                 MeshZFreezowany.material.SetTexture("_BumpMap", (Texture2D)Resources.Load("_brushes/" + Glinka.TeksturaBump[bump_id]));
-                MeshZFreezowany.GetComponent<Renderer>().material.SetTextureScale("_MainTex", new Vector2(1f, spead));
-                // With spead = 0.8, the V scale is 0.8 and the offset 0.2, so the texture covers
+                MeshZFreezowany.GetComponent<Renderer>().material.SetTextureScale("_MainTex", new Vector2(1f, y_scaler));
+                // With y_scaler = 0.8, the V scale is 0.8 and the offset 0.2, so the texture covers
                 // the top part.
-                MeshZFreezowany.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 1-spead));
+                MeshZFreezowany.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 1-y_scaler));
             }
             
             MeshZFreezowany.material.SetTexture("_MainTex", BakeCamera.instance.getBakedTexture());

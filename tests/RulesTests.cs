@@ -210,7 +210,7 @@ public class RulesTests
 			paint.Invoke(order, new object[] { scores[i] });
 			Assert.Equal(stars[i], Lit(order.GwiazdkiZnaczkow));
 		}
-		Assert.Equal(10, order.getStartsNo());                    // both rows full
+		Assert.Equal(10, order.getStarsNo());                    // both rows full
 	}
 
 	static int Lit(GameObject[] stars)
