@@ -100,7 +100,7 @@ public class OrderPreview : MonoBehaviour
 
 
         // Zero at the small scale of 2, and 0.5 once the photo reaches the big scale of 2.5.
-        float move_fraction = (scale - 2.0f) / (bigScale - smallScale) * 0.5f;
+        float move_fraction = (scale - smallScale) / (bigScale - smallScale) * 0.5f;
 
         SendButton.transform.localPosition = new Vector3(0.33f + 0.2f*move_fraction, 1.6f + 0.3f*move_fraction, 0.0f);
 
