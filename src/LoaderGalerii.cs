@@ -74,7 +74,6 @@ public class LoaderGalerii : MonoBehaviour
 		FillTexture(TeksturaKolorow, Color.white);
 		
 		XmlSerializer serializer = new XmlSerializer(typeof(DzbanekSave));
-		object data_tmp = null;
 		
 		XmlReaderSettings settings = new XmlReaderSettings();
 		// DTDs are refused and no external resolver is set, so the save string cannot pull in
@@ -85,10 +84,8 @@ public class LoaderGalerii : MonoBehaviour
 		using (StringReader reader = new StringReader(data))
 		using (XmlReader xmlReader = XmlReader.Create(reader, settings))
 		{
-			data_tmp = serializer.Deserialize (xmlReader);
+			save = (DzbanekSave)serializer.Deserialize (xmlReader);
 		}
-		
-        save = (DzbanekSave)data_tmp;
 		
 		if(save != null)
 		{

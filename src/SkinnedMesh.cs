@@ -102,11 +102,6 @@ public class SkinnedMesh : MonoBehaviour
 		}
 		
 		for (int j = 0; j < boneMatrices.Length; j++) {
-			Vector3 tmp = Vector3.zero;
-			Matrix4x4 m = skin.bones[j].localToWorldMatrix * mesh.bindposes[j];
-			tmp.x = m[ 0]; // M00
-			tmp.y = m[10]; // M22
-			tmp.z = m[13]; // M13
 			// Starting at -1 makes the first distance check in Freeze non-zero.
 			boneMatrices_prev[j] = - Vector3.one;
 		}

@@ -95,13 +95,10 @@ public class ViewerLoader : MonoBehaviour
         // With a null resolver, external entities and DTDs in the XML are not fetched.
         settings.XmlResolver = null;
 
-        object ob = null;
-
         using (StringReader sr = new StringReader(data))
         using (XmlReader xr = XmlReader.Create(sr, settings))
-            ob = xs.Deserialize(xr);
+            save = (DzbanekSave)xs.Deserialize(xr);
 
-        save = (DzbanekSave)ob;
         if (save != null)
         {
             height_control = save.height;
