@@ -4,13 +4,11 @@ public class AutoResolutionGUI : MonoBehaviour {
 	
 	public Transform Root;
 	private Vector3 orginal_position;
-	private Vector3 orginal_scale;
 	public float StrechX = 1;
 	public float StrechY = 1;
 	
 	void Awake(){
 		orginal_position = transform.position;
-		orginal_scale = transform.localScale;
 		
 		if (Screen.width==320){
 			StrechX = .9f;
